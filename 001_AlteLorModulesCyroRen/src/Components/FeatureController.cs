@@ -1,0 +1,6 @@
+namespace AlteLor.Modules.CyroRen.Components
+{
+    public class FeatureController
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using DotNetNuke.Services.FileSystem.Internal;
+using AlteLor.Modules.CyroRen.Data;
+using AlteLor.Modules.CyroRen.Repositories;
+using AlteLor.Modules.CyroRen.TransferObjects;
+
+namespace AlteLor.Modules.CyroRen.Components.Services
+{
+    public interface IListingFileService
+    {
+        ListingFileDto GetById(Guid id);
+        IEnumerable<ListingFileDto> GetAll(Guid listingId);
+        IEnumerable<ListingFileDto> GetAll(Guid listingId, string languageCode);
+        Guid Save(Guid listingId, ListingFileDto listingFileDto);
+        bool Delete(Guid id);
+        bool DeleteAll(Guid listingId);
+    }
+}

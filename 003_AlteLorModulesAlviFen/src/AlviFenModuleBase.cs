@@ -1,0 +1,8 @@
+using DotNetNuke.Entities.Modules;
+
+namespace AlteLor.Modules.AlviFen
+{
+    public class AlviFenModuleBase : PortalModuleBase
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace AlteLor.Modules.AlviFen.Components.Controllers 
+{
+    public class FeatureController
+    {
+        public FeatureController()
+        {
+            
+        }
+    }
+}
