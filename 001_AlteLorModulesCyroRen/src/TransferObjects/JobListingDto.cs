@@ -38,7 +38,7 @@ namespace AlteLor.Modules.CyroRen.TransferObjects
 
         public virtual string DayPosted => DatePosted?.Day.ToString() ?? "";
 
-        public virtual string MonthPosted => DatePosted != null ? $"{DatePosted: MMM}" : "";
+        public virtual string MonthPosted => DatePosted != null ? $"{DatePosted:MMM}" : "";
 
         public virtual string YearPosted => DatePosted?.Year.ToString() ?? "";
     }

@@ -105,11 +105,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
             foreach (var areaLevelDto in areaLevelDtos)
             {
-                var info = new AreaLevel
-                {
-                    CompanyId = companyId
-                };
+                var info = new AreaLevel();
                 Mapper.Map(areaLevelDto, info);
+                info.CompanyId = companyId;
                 info.AreaLevelId = areaLevelId;
                 GenericService<AreaLevel>.Create(info);
             }

@@ -141,8 +141,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
             var areaId = Guid.NewGuid();
             foreach (var areaDto in areaDtos)
             {
-                var area = new Area { AreaLevelId = areaLevelId };
+                var area = new Area();
                 Mapper.Map<AreaDto, Area>(areaDto, area);
+                area.AreaLevelId = areaLevelId;
                 if (area.AreaId == Guid.Empty)
                 {
                     area.AreaId = areaId;

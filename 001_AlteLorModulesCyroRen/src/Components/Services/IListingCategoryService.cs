@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using AutoMapper;
 using AutoMapper.Configuration;
 using DotNetNuke.Entities.Users;
-using AlteLor.Modules.CyroRen.Data;
-using AlteLor.Modules.CyroRen.Repositories;
 using AlteLor.Modules.CyroRen.TransferObjects;
 
 namespace AlteLor.Modules.CyroRen.Components.Services

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DotNetNuke.Services.FileSystem.Internal;
-using AlteLor.Modules.CyroRen.Data;
-using AlteLor.Modules.CyroRen.Repositories;
 using AlteLor.Modules.CyroRen.TransferObjects;
 
 namespace AlteLor.Modules.CyroRen.Components.Services

@@ -1,6 +1,4 @@
 using System;
-using AlteLor.Modules.CyroRen.Data;
-using AlteLor.Modules.CyroRen.Repositories;
 using AlteLor.Modules.CyroRen.TransferObjects;
 
 namespace AlteLor.Modules.CyroRen.Components.Services

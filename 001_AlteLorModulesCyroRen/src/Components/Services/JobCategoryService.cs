@@ -102,8 +102,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
             foreach (var jobCategoryDto in jobCategoryDtos)
             {
-                var jobCategory = new JobCategory { CompanyId = companyId };
+                var jobCategory = new JobCategory();
                 Mapper.Map(jobCategoryDto, jobCategory);
+                jobCategory.CompanyId = companyId;
                 jobCategory.JobCategoryId = jobCategoryId;
                 GenericService<JobCategory>.Create(jobCategory);
             }

@@ -143,8 +143,8 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 			JobListingDto[] jobListings1 = jobListingDtos as JobListingDto[] ?? jobListingDtos.ToArray();
 			foreach (var jobListingDto in jobListings1.Where(jobListingDto => jobListingDto.Id.HasValue))
 			{
-				jobListingDto.Title = _listingTitleService.GetListingTitle((Guid)jobListingDto.Id, languageCode).Title ?? "";
-				jobListingDto.JobInfo = _listingInfoService.GetListinginfo((Guid)jobListingDto.Id, languageCode).InfoValue ?? "";
+				jobListingDto.Title = _listingTitleService.GetListingTitle((Guid)jobListingDto.Id, languageCode)?.Title ?? "";
+				jobListingDto.JobInfo = _listingInfoService.GetListinginfo((Guid)jobListingDto.Id, languageCode)?.InfoValue ?? "";
 				jobListingDto.Area = !string.IsNullOrEmpty(jobListingDto.AreaId) ? _areaService.GetArea(Guid.Parse(jobListingDto.AreaId), languageCode).AreaName : "";
 				jobListingDto.Category = !string.IsNullOrEmpty(jobListingDto.JobCategoryId) ? _jobCategoryService.GetJobCategory(Guid.Parse(jobListingDto.JobCategoryId), languageCode).Category : "";
 				jobListingDto.JobType = !string.IsNullOrEmpty(jobListingDto.JobTypeId) ? _jobTypeService.GetJobType(Guid.Parse(jobListingDto.JobTypeId), languageCode).JobTypeValue : "";
@@ -165,8 +165,8 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
 			languageCode = _basicSettingService.GetLanguage(languageCode, companyId, PortalSettings.Current.PortalId);			
 			
-			jobListingDto.Title = _listingTitleService.GetListingTitle((Guid)jobListingDto.Id, languageCode).Title ?? "";
-			jobListingDto.JobInfo = _listingInfoService.GetListinginfo((Guid)jobListingDto.Id, languageCode).InfoValue ?? "";
+			jobListingDto.Title = _listingTitleService.GetListingTitle((Guid)jobListingDto.Id, languageCode)?.Title ?? "";
+			jobListingDto.JobInfo = _listingInfoService.GetListinginfo((Guid)jobListingDto.Id, languageCode)?.InfoValue ?? "";
 			jobListingDto.Area = !string.IsNullOrEmpty(jobListingDto.AreaId) ? _areaService.GetArea(Guid.Parse(jobListingDto.AreaId), languageCode).AreaName : "";
 			jobListingDto.Category = !string.IsNullOrEmpty(jobListingDto.JobCategoryId) ? _jobCategoryService.GetJobCategory(Guid.Parse(jobListingDto.JobCategoryId), languageCode).Category : "";
 			jobListingDto.JobType = !string.IsNullOrEmpty(jobListingDto.JobTypeId) ? _jobTypeService.GetJobType(Guid.Parse(jobListingDto.JobTypeId), languageCode).JobTypeValue : "";
@@ -242,7 +242,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 				_listingContentService.DeleteAll(id);
 				foreach (ListingFileDto listingFileDto in _listingFileService.GetAll(id))
 				{
-					_fileService.DeleteFile(Convert.ToInt32(listingFileDto.FileLink.Replace("FileID=", "")));
+					_fileService.DeleteFile(Convert.ToInt32(listingFileDto.FileUrl.Replace("FileID=", "")));
 				}
 				_listingFileService.DeleteAll(id);
 				_candidateListingService.DeleteByListingId(id);

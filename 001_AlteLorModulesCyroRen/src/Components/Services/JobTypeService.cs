@@ -100,8 +100,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
             var guid = Guid.NewGuid();
             foreach (JobTypeDto jobTypeDto in jobTypeDtos)
             {   
-                var jobType = new JobType { CompanyId = companyId };
+                var jobType = new JobType();
                 Mapper.Map(jobTypeDto, jobType);
+                jobType.CompanyId = companyId;
                 jobType.JobTypeId = guid;
                 GenericService<JobType>.Create(jobType);
             }

@@ -96,8 +96,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
             if (languageDto.Id == null)
             {
-                entity = new Language {CompanyId = companyId};
+                entity = new Language();
                 Mapper.Map(languageDto, entity);
+                entity.CompanyId = companyId;
                 GenericService<Language>.Create(entity);
                 // should have a localization for every language available
                 _listingCategoryService.AddLanguage(companyId, entity.LanguageCode);

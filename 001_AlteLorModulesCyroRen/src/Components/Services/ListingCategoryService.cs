@@ -108,8 +108,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
             Guid listingCategoryId = Guid.NewGuid();
             foreach (var listingCategoryDto in listingCategoryDtos)
             {
-                var entity = new ListingCategory { CompanyId = companyId };
+                var entity = new ListingCategory();
                 Mapper.Map(listingCategoryDto, entity);
+                entity.CompanyId = companyId;
                 entity.ListingCategoryId = listingCategoryId;
                 GenericService<ListingCategory>.Create(entity);
             }

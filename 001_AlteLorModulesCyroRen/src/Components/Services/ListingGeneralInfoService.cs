@@ -62,11 +62,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
             if (listingGeneralInfoDto.Id == null || listingGeneralInfoDto.Id == Guid.Empty)
             {
 
-                listingGeneralInfo = new ListingGeneralInfo()
-                {
-                    CompanyId = companyId
-                };
+                listingGeneralInfo = new ListingGeneralInfo();
                 Mapper.Map(listingGeneralInfoDto, listingGeneralInfo);
+                listingGeneralInfo.CompanyId = companyId;
                 GenericService<ListingGeneralInfo>.Create(listingGeneralInfo);
             }
             else

@@ -3,7 +3,7 @@ using DotNetNuke.ComponentModel.DataAnnotations;
 
 namespace AlteLor.Modules.AlviFen.Components.Domain
 {
-    [ TableName("HFL_JLPro_Area")]
+    [ TableName("SOLRORIX_JLPro_Area")]
     [ PrimaryKey("Id")]
     public class Area : DomainObject
     {

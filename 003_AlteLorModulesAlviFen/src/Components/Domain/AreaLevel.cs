@@ -3,7 +3,7 @@ using DotNetNuke.ComponentModel.DataAnnotations;
 
 namespace AlteLor.Modules.AlviFen.Components.Domain
 {
-    [ TableName("HFL_JLPro_AreaLevel")]
+    [ TableName("SOLRORIX_JLPro_AreaLevel")]
     [ PrimaryKey("Id")]
     public class AreaLevel : DomainObject
     {

@@ -2,7 +2,7 @@ using DotNetNuke.ComponentModel.DataAnnotations;
 
 namespace AlteLor.Modules.AlviFen.Components.Domain
 {
-    [ TableName("HFL_JLPro_BasicSetting")]
+    [ TableName("SOLRORIX_JLPro_BasicSetting")]
     public class BasicSetting : DomainObject
     {
         public int PortalId { get; set; }

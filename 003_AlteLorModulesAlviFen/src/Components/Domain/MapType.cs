@@ -1,0 +1,7 @@
+namespace AlteLor.Modules.AlviFen.Components.Domain
+{
+    public enum MapType
+    {
+        UsMap = 1
+    }
+}
