@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
-# Stand-in for the DNN host's web server setup: builds the solution if needed, lays the site out in .site/
-# (Site/ files, bin/, DesktopModules/<Module> -> the modules' src/; App_Data/ and Portals/ are kept across
-# restarts), then serves it with fastcgi-mono-server4 behind nginx on 127.0.0.1:${PORT:-8080}. Ctrl-C stops both.
+# Stand-in for the DNN host's web server setup: builds the modules (and so the stand-ins) if needed, lays the
+# site out in .site/ (Site/ files, bin/, DesktopModules/<Module> -> the modules' src/; App_Data/ and Portals/
+# are kept across restarts), then serves it with fastcgi-mono-server4 behind nginx on 127.0.0.1:${PORT:-8080}. Ctrl-C stops both.
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")/../.." && pwd)"
 SITE="$ROOT/.site"
@@ -12,14 +12,10 @@ MODULES="CyroRen:001_AlteLorModulesCyroRen DorraTia:002_AlteLorModulesDorraTia A
 
 # Build when a source or project file is newer than the last build.
 mkdir -p "$RUN/logs" "$RUN/tmp"
-if [ ! -e "$RUN/built" ] || [ -n "$(find "$ROOT" \( -path "$SITE" -o -name bin -o -name obj -o -name .git \) -prune -o \
-        \( -name '*.cs' -o -name '*.csproj' -o -name '*.props' -o -name '*.sln*' \) -newer "$RUN/built" -print -quit)" ]; then
-    solution="$(ls "$ROOT"/AlteLor.Modules.sln* 2>/dev/null | head -n 1 || true)"
-    if [ -n "$solution" ]; then
-        dotnet build "$solution" -nologo -v q
-    else
-        for project in "$ROOT"/stubs/*/*.csproj "$ROOT"/00*/*.csproj; do dotnet build "$project" -nologo -v q; done
-    fi
+if [ ! -e "$RUN/built" ] || [ -n "$(find "$ROOT" \( -path "$SITE" -o -path "$ROOT/tests" -o -name bin -o -name obj -o -name .git \) -prune -o \
+        \( -name '*.cs' -o -name '*.csproj' -o -name '*.props' \) -newer "$RUN/built" -print -quit)" ]; then
+    # the module projects bring in the stand-ins; the tests are not part of the site
+    for project in "$ROOT"/00*/*.csproj; do dotnet build "$project" -nologo -v q; done
     touch "$RUN/built"
 fi
 

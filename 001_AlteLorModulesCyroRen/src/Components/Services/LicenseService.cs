@@ -220,7 +220,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         public void CreateLicenseFile(string folderName, string licenseKey)
         {
             var content = GetLicenseFileContent(licenseKey);
-            File.WriteAllText(Globals.ApplicationMapPath + @"\DesktopModules\" + folderName + @"\hflabslic.xml", content, Encoding.UTF8);
+            File.WriteAllText(Path.Combine(Globals.ApplicationMapPath, "DesktopModules", folderName, "hflabslic.xml"), content, Encoding.UTF8);
         }
 
         private string GetLicenseFileContent(string licenseKey)

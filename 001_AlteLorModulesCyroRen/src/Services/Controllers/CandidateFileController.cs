@@ -81,13 +81,13 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
                 if (stream.Length > 0)
                 {
                     EnsurePlainFileName(fileName);
-                    int fileId = _fileService.AddFile(fileName, stream, PortalSettings.Current.PortalId);
+                    int fileId = _fileService.AddCandidateFile(fileName, stream, PortalSettings.Current.PortalId);
 
                     FileDto fileDto = new FileDto
                     {
                         FileId = fileId,
                         FileName = fileName,
-                        FileLink = "/Portals/" + PortalSettings.Current.PortalId + "/JobListingPro/" + fileName
+                        FileLink = "/Portals/" + PortalSettings.Current.PortalId + "/JobListingPro/CandidateFiles/" + fileName
                     };
 
                     return Request.CreateResponse(fileDto);

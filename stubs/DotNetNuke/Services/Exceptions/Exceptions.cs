@@ -17,16 +17,15 @@ namespace DotNetNuke.Services.Exceptions
             var message = new LiteralControl("<div class=\"dnnFormMessage dnnFormError\">Error: "
                 + HttpUtility.HtmlEncode(objPortalModuleBase.ModuleFolder) + " is currently unavailable. "
                 + HttpUtility.HtmlEncode(exc.Message) + "</div>");
-            try
+            var control = objPortalModuleBase;
+            if (control.Page == null || control.Parent == null)
             {
-                objPortalModuleBase.Controls.Add(message);
+                control.Controls.Add(message);
+                return;
             }
-            catch (HttpException) when (objPortalModuleBase.Page != null && objPortalModuleBase.Parent != null)
-            {
-                // the control's markup holds code blocks: show the message right after it
-                var parent = objPortalModuleBase.Parent;
-                objPortalModuleBase.Page.PreRenderComplete += (s, e) => parent.Controls.AddAt(parent.Controls.IndexOf(objPortalModuleBase) + 1, message);
-            }
+
+            // right after the control: its own markup may hold code blocks, which render only the parsed controls
+            control.Page.PreRenderComplete += (s, e) => control.Parent.Controls.AddAt(control.Parent.Controls.IndexOf(control) + 1, message);
         }
     }
 }
