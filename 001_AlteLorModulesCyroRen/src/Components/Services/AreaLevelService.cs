@@ -157,7 +157,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
             {
                 foreach (var areaLevel in GenericService<AreaLevel>.GetAll().Where(c => c.CompanyId == companyId && c.LanguageCode == languageCode))
                 {
-                    _areaService.DeleteAll(areaLevel.AreaLevelId);
+                    _areaService.Delete(areaLevel.AreaLevelId, languageCode);
                     DeleteById(areaLevel.Id);
                 }
                 return true;

@@ -205,7 +205,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
                 }
                 foreach (var area in list)
                 {
-                    DeleteById(area.Id);
+                    DeleteArea(area.Id);
                 }
                 return true;
             }

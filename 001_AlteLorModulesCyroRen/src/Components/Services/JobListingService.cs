@@ -96,7 +96,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 			JobListingDto[] jobListings = jobListingDtos as JobListingDto[] ?? jobListingDtos.ToArray();
 			foreach (var jobListingDto in jobListings.Where(jobListingDto => jobListingDto.Id.HasValue))
 			{
-				jobListingDto.Title = _listingTitleService.GetListingTitle((Guid)jobListingDto.Id, languageCode).Title;
+				jobListingDto.Title = _listingTitleService.GetListingTitle((Guid)jobListingDto.Id, languageCode)?.Title ?? "";
 			}
 			return jobListings;
 		}

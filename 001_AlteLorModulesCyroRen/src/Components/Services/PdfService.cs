@@ -20,7 +20,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
             FillJobListingDocument(document, jobListing, languageCode, initData);
 
-            return stream.GetBuffer();
+            return stream.ToArray();
         }
 
         private static void FillJobListingDocument(Document document, JobListing jobListing, string languageCode, LocalizationController.InitData initData)
