@@ -121,7 +121,7 @@ namespace AlteLor.Modules.Tests
         {
             var company = NewCompany("en-US");
             NewCandidate(company, "Lee", "Ann");
-            var request = new FormRequest("params=" + company + ",0");
+            var request = new FormRequest("DownloadCandidateExcelList", "params=" + company + ",0");
             HttpContext.Current = new HttpContext(request);
             try
             {
@@ -205,42 +205,6 @@ namespace AlteLor.Modules.Tests
             var controller = Controller<CandidateFileController>();
             controller.Request.Content = new MultipartFormDataContent { { new ByteArrayContent(Encoding.UTF8.GetBytes("content of " + name)), "file", name } };
             return Read<FileDto>(controller.SaveCommunicationFile(name).Result);
-        }
-
-        /// <summary>A POST of a form to the site, as the web server hands it on; the answer is kept.</summary>
-        private sealed class FormRequest : HttpWorkerRequest
-        {
-            private readonly byte[] _body;
-
-            public FormRequest(string form)
-            {
-                _body = Encoding.UTF8.GetBytes(form);
-            }
-
-            public MemoryStream Output { get; } = new MemoryStream();
-
-            public Dictionary<string, string> Headers { get; } = new Dictionary<string, string>();
-
-            public override string GetUriPath() => "/DesktopModules/CyroRen/WebServices/Download.asmx/DownloadCandidateExcelList";
-            public override string GetQueryString() => "";
-            public override string GetRawUrl() => GetUriPath();
-            public override string GetHttpVerbName() => "POST";
-            public override string GetHttpVersion() => "HTTP/1.0";
-            public override string GetRemoteAddress() => "127.0.0.1";
-            public override int GetRemotePort() => 40000;
-            public override string GetLocalAddress() => "127.0.0.1";
-            public override int GetLocalPort() => 80;
-            public override string GetKnownRequestHeader(int index) => index == HeaderContentType ? "application/x-www-form-urlencoded" : index == HeaderContentLength ? _body.Length.ToString() : null;
-            public override byte[] GetPreloadedEntityBody() => _body;
-            public override bool IsEntireEntityBodyIsPreloaded() => true;
-            public override void SendStatus(int statusCode, string statusDescription) { }
-            public override void SendKnownResponseHeader(int index, string value) => Headers[GetKnownResponseHeaderName(index)] = value;
-            public override void SendUnknownResponseHeader(string name, string value) => Headers[name] = value;
-            public override void SendResponseFromMemory(byte[] data, int length) => Output.Write(data, 0, length);
-            public override void SendResponseFromFile(string filename, long offset, long length) { }
-            public override void SendResponseFromFile(IntPtr handle, long offset, long length) { }
-            public override void FlushResponse(bool finalFlush) { }
-            public override void EndOfRequest() { }
         }
     }
 

@@ -287,7 +287,7 @@ namespace AlteLor.Modules.Tests
 
             Assert.DoesNotContain("<p>", text);
 
-            var request = new FormRequest("params=" + id + ",en-US");
+            var request = new FormRequest("DownloadListingPdf", "params=" + id + ",en-US");
             HttpContext.Current = new HttpContext(request);
             try
             {
@@ -513,42 +513,6 @@ namespace AlteLor.Modules.Tests
         private sealed class Catalogue
         {
             public Guid Company, Category, Type, Section, Continent, Country, City, Europe, Austria, Germany, Graz, Vienna, Berlin;
-        }
-
-        /// <summary>A form POST to Download.asmx as the web server hands it on; the answer is kept.</summary>
-        private sealed class FormRequest : HttpWorkerRequest
-        {
-            private readonly byte[] _body;
-
-            public FormRequest(string form)
-            {
-                _body = Encoding.UTF8.GetBytes(form);
-            }
-
-            public MemoryStream Output { get; } = new MemoryStream();
-
-            public Dictionary<string, string> Headers { get; } = new Dictionary<string, string>();
-
-            public override string GetUriPath() => "/DesktopModules/CyroRen/WebServices/Download.asmx/DownloadListingPdf";
-            public override string GetQueryString() => "";
-            public override string GetRawUrl() => GetUriPath();
-            public override string GetHttpVerbName() => "POST";
-            public override string GetHttpVersion() => "HTTP/1.0";
-            public override string GetRemoteAddress() => "127.0.0.1";
-            public override int GetRemotePort() => 40000;
-            public override string GetLocalAddress() => "127.0.0.1";
-            public override int GetLocalPort() => 80;
-            public override string GetKnownRequestHeader(int index) => index == HeaderContentType ? "application/x-www-form-urlencoded" : index == HeaderContentLength ? _body.Length.ToString() : null;
-            public override byte[] GetPreloadedEntityBody() => _body;
-            public override bool IsEntireEntityBodyIsPreloaded() => true;
-            public override void SendStatus(int statusCode, string statusDescription) { }
-            public override void SendKnownResponseHeader(int index, string value) => Headers[GetKnownResponseHeaderName(index)] = value;
-            public override void SendUnknownResponseHeader(string name, string value) => Headers[name] = value;
-            public override void SendResponseFromMemory(byte[] data, int length) => Output.Write(data, 0, length);
-            public override void SendResponseFromFile(string filename, long offset, long length) { }
-            public override void SendResponseFromFile(IntPtr handle, long offset, long length) { }
-            public override void FlushResponse(bool finalFlush) { }
-            public override void EndOfRequest() { }
         }
     }
 }

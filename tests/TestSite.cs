@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Text;
+using System.Web;
 using System.Web.Http;
 using DotNetNuke.Hosting;
 using Newtonsoft.Json;
@@ -52,6 +55,44 @@ namespace AlteLor.Modules.Tests
         protected static JObject Body(object value)
         {
             return JObject.FromObject(value);
+        }
+
+        /// <summary>A form POST to a method of Download.asmx, as the web server hands it on; the answer is kept.</summary>
+        protected sealed class FormRequest : HttpWorkerRequest
+        {
+            private readonly string _method;
+            private readonly byte[] _body;
+
+            public FormRequest(string method, string form)
+            {
+                _method = method;
+                _body = Encoding.UTF8.GetBytes(form);
+            }
+
+            public MemoryStream Output { get; } = new MemoryStream();
+
+            public Dictionary<string, string> Headers { get; } = new Dictionary<string, string>();
+
+            public override string GetUriPath() => "/DesktopModules/CyroRen/WebServices/Download.asmx/" + _method;
+            public override string GetQueryString() => "";
+            public override string GetRawUrl() => GetUriPath();
+            public override string GetHttpVerbName() => "POST";
+            public override string GetHttpVersion() => "HTTP/1.0";
+            public override string GetRemoteAddress() => "127.0.0.1";
+            public override int GetRemotePort() => 40000;
+            public override string GetLocalAddress() => "127.0.0.1";
+            public override int GetLocalPort() => 80;
+            public override string GetKnownRequestHeader(int index) => index == HeaderContentType ? "application/x-www-form-urlencoded" : index == HeaderContentLength ? _body.Length.ToString() : null;
+            public override byte[] GetPreloadedEntityBody() => _body;
+            public override bool IsEntireEntityBodyIsPreloaded() => true;
+            public override void SendStatus(int statusCode, string statusDescription) { }
+            public override void SendKnownResponseHeader(int index, string value) => Headers[GetKnownResponseHeaderName(index)] = value;
+            public override void SendUnknownResponseHeader(string name, string value) => Headers[name] = value;
+            public override void SendResponseFromMemory(byte[] data, int length) => Output.Write(data, 0, length);
+            public override void SendResponseFromFile(string filename, long offset, long length) { }
+            public override void SendResponseFromFile(IntPtr handle, long offset, long length) { }
+            public override void FlushResponse(bool finalFlush) { }
+            public override void EndOfRequest() { }
         }
 
         private void Copy(string part, string folderName)
