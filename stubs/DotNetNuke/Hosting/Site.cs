@@ -50,21 +50,22 @@ namespace DotNetNuke.Hosting
         }
 
         /// <summary>
-        /// Runs each module's install script (DesktopModules/*/Providers/DataProviders/SqlDataProvider/*.SqlDataProvider)
-        /// that has not run against this database yet.
+        /// Makes the host's own tables (installed scripts, folders, files), then runs each module's install script
+        /// (DesktopModules/*/Providers/DataProviders/SqlDataProvider/*.SqlDataProvider) that has not run against this database yet.
         /// </summary>
         public static void Install()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(DatabaseFile));
             var modules = Path.Combine(Root, "DesktopModules");
-            if (!Directory.Exists(modules)) return;
-            var scripts = Directory.GetDirectories(modules).OrderBy(d => d, StringComparer.Ordinal)
+            var scripts = (Directory.Exists(modules) ? Directory.GetDirectories(modules) : new string[0]).OrderBy(d => d, StringComparer.Ordinal)
                 .Select(d => Path.Combine(d, "Providers", "DataProviders", "SqlDataProvider"))
                 .Where(Directory.Exists)
                 .SelectMany(d => Directory.GetFiles(d, "*.SqlDataProvider").OrderBy(f => f, StringComparer.Ordinal));
             using (var db = (DataContext)DataContext.Instance())
             {
                 db.Execute("CREATE TABLE IF NOT EXISTS [InstalledScripts] ([Name] nvarchar(400) NOT NULL PRIMARY KEY)");
+                db.Execute("CREATE TABLE IF NOT EXISTS [Folders] ([FolderID] integer NOT NULL PRIMARY KEY, [PortalID] int NOT NULL, [FolderPath] nvarchar(400) NOT NULL)");
+                db.Execute("CREATE TABLE IF NOT EXISTS [Files] ([FileId] integer NOT NULL PRIMARY KEY, [FolderID] int NOT NULL, [FileName] nvarchar(400) NOT NULL)");
                 foreach (var script in scripts)
                 {
                     var name = script.Substring(modules.Length + 1).Replace('\\', '/');

@@ -1,5 +1,5 @@
 // Stand-in for DNN's file system: folders and files on disk below the site's Portals/{portalId}/,
-// with stable integer ids kept in the site's database (tables Folders and Files).
+// with stable integer ids kept in the site's database (tables Folders and Files, made by Site.Install).
 using System.IO;
 using System.Linq;
 using DotNetNuke.Data;
@@ -74,11 +74,13 @@ namespace DotNetNuke.Services.FileSystem
 
     public class FolderManager : IFolderManager
     {
+        internal static DataContext Db => (DataContext)DataContext.Instance();
+
         public static IFolderManager Instance { get; } = new FolderManager();
 
         public IFolderInfo AddFolder(int portalId, string folderPath)
         {
-            Tables.Db.Execute("INSERT INTO [Folders] ([PortalID], [FolderPath]) VALUES (@0, @1)", portalId, folderPath);
+            Db.Execute("INSERT INTO [Folders] ([PortalID], [FolderPath]) VALUES (@0, @1)", portalId, folderPath);
             var folder = GetFolder(portalId, folderPath);
             Directory.CreateDirectory(folder.PhysicalPath);
             return folder;
@@ -96,12 +98,14 @@ namespace DotNetNuke.Services.FileSystem
 
         internal static IFolderInfo Find(string where, params object[] args)
         {
-            return Tables.Db.Query(typeof(FolderInfo), "SELECT * FROM [Folders] WHERE " + where, args).Cast<IFolderInfo>().FirstOrDefault();
+            return Db.Query(typeof(FolderInfo), "SELECT * FROM [Folders] WHERE " + where, args).Cast<IFolderInfo>().FirstOrDefault();
         }
     }
 
     public class FileManager : IFileManager
     {
+        private static DataContext Db => FolderManager.Db;
+
         public static IFileManager Instance { get; } = new FileManager();
 
         public IFileInfo AddFile(IFolderInfo folder, string fileName, Stream fileContent)
@@ -113,7 +117,7 @@ namespace DotNetNuke.Services.FileSystem
 
             if (GetFile(folder, fileName) == null)
             {
-                Tables.Db.Execute("INSERT INTO [Files] ([FolderID], [FileName]) VALUES (@0, @1)", folder.FolderID, fileName);
+                Db.Execute("INSERT INTO [Files] ([FolderID], [FileName]) VALUES (@0, @1)", folder.FolderID, fileName);
             }
 
             return GetFile(folder, fileName);
@@ -132,26 +136,12 @@ namespace DotNetNuke.Services.FileSystem
         public void DeleteFile(IFileInfo file)
         {
             File.Delete(file.PhysicalPath);
-            Tables.Db.Execute("DELETE FROM [Files] WHERE [FileId] = @0", file.FileId);
+            Db.Execute("DELETE FROM [Files] WHERE [FileId] = @0", file.FileId);
         }
 
         private static IFileInfo Find(string where, params object[] args)
         {
-            return Tables.Db.Query(typeof(FileInfo), "SELECT * FROM [Files] WHERE " + where, args).Cast<IFileInfo>().FirstOrDefault();
-        }
-    }
-
-    internal static class Tables
-    {
-        public static DataContext Db
-        {
-            get
-            {
-                var db = (DataContext)DataContext.Instance();
-                db.Execute("CREATE TABLE IF NOT EXISTS [Folders] ([FolderID] integer NOT NULL PRIMARY KEY, [PortalID] int NOT NULL, [FolderPath] nvarchar(400) NOT NULL)");
-                db.Execute("CREATE TABLE IF NOT EXISTS [Files] ([FileId] integer NOT NULL PRIMARY KEY, [FolderID] int NOT NULL, [FileName] nvarchar(400) NOT NULL)");
-                return db;
-            }
+            return Db.Query(typeof(FileInfo), "SELECT * FROM [Files] WHERE " + where, args).Cast<IFileInfo>().FirstOrDefault();
         }
     }
 }
