@@ -121,16 +121,7 @@ namespace AlteLor.Modules.Tests
         {
             var company = NewCompany("en-US");
             NewCandidate(company, "Lee", "Ann");
-            var request = new FormRequest("DownloadCandidateExcelList", "params=" + company + ",0");
-            HttpContext.Current = new HttpContext(request);
-            try
-            {
-                new Download().DownloadCandidateExcelList();
-            }
-            finally
-            {
-                HttpContext.Current = null;
-            }
+            var request = new FormRequest("DownloadCandidateExcelList", "params=" + company + ",0").Send(() => new Download().DownloadCandidateExcelList());
 
             Assert.Matches(@"^attachment; filename=Candidates_\d{14}\.xls$", request.Headers["Content-Disposition"]);
             var sheet = new HSSFWorkbook(new MemoryStream(request.Output.ToArray())).GetSheet("Candidates");

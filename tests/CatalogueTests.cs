@@ -287,16 +287,7 @@ namespace AlteLor.Modules.Tests
 
             Assert.DoesNotContain("<p>", text);
 
-            var request = new FormRequest("DownloadListingPdf", "params=" + id + ",en-US");
-            HttpContext.Current = new HttpContext(request);
-            try
-            {
-                new Download().DownloadListingPdf();
-            }
-            finally
-            {
-                HttpContext.Current = null;
-            }
+            var request = new FormRequest("DownloadListingPdf", "params=" + id + ",en-US").Send(() => new Download().DownloadListingPdf());
 
             Assert.Matches(@"^attachment; filename=""JobListing_J-1_\d{14}\.pdf""$", request.Headers["Content-Disposition"]);
             Assert.Contains("(Welder tasks & more)", PdfText(request.Output.ToArray()));

@@ -71,6 +71,22 @@ namespace AlteLor.Modules.Tests
 
             public MemoryStream Output { get; } = new MemoryStream();
 
+            /// <summary>Runs the call with this request as the current one.</summary>
+            public FormRequest Send(Action call)
+            {
+                HttpContext.Current = new HttpContext(this);
+                try
+                {
+                    call();
+                }
+                finally
+                {
+                    HttpContext.Current = null;
+                }
+
+                return this;
+            }
+
             public Dictionary<string, string> Headers { get; } = new Dictionary<string, string>();
 
             public override string GetUriPath() => "/DesktopModules/CyroRen/WebServices/Download.asmx/" + _method;

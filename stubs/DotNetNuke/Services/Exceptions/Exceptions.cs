@@ -1,7 +1,6 @@
 // Stand-in for DNN's DotNetNuke.Services.Exceptions.Exceptions: a module that failed to load shows the
-// error in its place, and the error goes to the trace and the server's console.
+// error in its place, and the error goes to the server's console.
 using System;
-using System.Diagnostics;
 using System.Web;
 using System.Web.UI;
 using DotNetNuke.Entities.Modules;
@@ -12,7 +11,6 @@ namespace DotNetNuke.Services.Exceptions
     {
         public static void ProcessModuleLoadException(PortalModuleBase objPortalModuleBase, Exception exc)
         {
-            Trace.TraceError(exc.ToString());
             Console.Error.WriteLine("Module load error in " + objPortalModuleBase.AppRelativeVirtualPath + ": " + exc);
             var message = new LiteralControl("<div class=\"dnnFormMessage dnnFormError\">Error: "
                 + HttpUtility.HtmlEncode(objPortalModuleBase.ModuleFolder) + " is currently unavailable. "
