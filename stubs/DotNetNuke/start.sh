@@ -33,6 +33,7 @@ done
 # nginx in front of fastcgi-mono-server4.
 cat > "$RUN/nginx.conf" <<EOF
 worker_processes 1;
+user $(id -un) $(id -gn);
 pid $RUN/nginx.pid;
 error_log $RUN/logs/nginx-error.log;
 events { worker_connections 64; }
