@@ -57,6 +57,8 @@ namespace AlteLor.Modules.Tests
 
             Assert.True(Service<bool>(MapService, new { areaId = _west, stateId = nevada }));
             Assert.False(Service<bool>(MapService, new { areaId = _west, stateId = Guid.NewGuid() }));
+            SiteSetting("CurrentUserId", "2");
+            Assert.False(Service<bool>(MapService, new { areaId = _east, stateId = nevada }));
 
             Assert.Equal(_west, GenericService<MapConfig>.GetById(nevada).AreaId);
             Assert.Equal(new[] { "Nevada [ASSIGNED]" }, Options(Page(Edit), "ddlStates").Select(o => o[0]).Where(s => !s.EndsWith("[ - ]")));

@@ -75,6 +75,9 @@ namespace AlteLor.Modules.Tests
             Assert.True(Read<bool>(Controller<UserController>().IsAdmin()));
             Site.Settings["CurrentUserId"] = "2";
             Assert.False(Read<bool>(Controller<UserController>().IsAdmin()));
+            Site.Settings["CurrentUserId"] = "-1";
+            Assert.False(Read<bool>(Controller<UserController>().IsAdmin()));
+            Site.Settings["CurrentUserId"] = "2";
             var agent = Read<int>(Controller<UserController>().GetUserId());
             var file = SaveCommunicationFile("offer.txt");
             var message = Read<Guid>(Controller<CandidateCommunictionController>().PutData(id, Body(new { JobListingId = listing, AgentUserId = agent, Subject = "Offer", Message = "Welcome" })));
@@ -121,6 +124,11 @@ namespace AlteLor.Modules.Tests
         {
             var company = NewCompany("en-US");
             NewCandidate(company, "Lee", "Ann");
+            Site.Settings["Users"] = "1:host:Administrators;2:editor:Registered Users";
+            Site.Settings["CurrentUserId"] = "2";
+            var refused = new FormRequest("DownloadCandidateExcelList", "params=" + company + ",0").Send(() => new Download().DownloadCandidateExcelList());
+            Assert.Equal(0, refused.Output.Length);
+            Site.Settings["CurrentUserId"] = "1";
             var request = new FormRequest("DownloadCandidateExcelList", "params=" + company + ",0").Send(() => new Download().DownloadCandidateExcelList());
 
             Assert.Matches(@"^attachment; filename=Candidates_\d{14}\.xls$", request.Headers["Content-Disposition"]);

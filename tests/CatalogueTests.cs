@@ -174,7 +174,7 @@ namespace AlteLor.Modules.Tests
             var cities = Read<List<AreaDto>>(Controller<AreaController>().GetList(c.City));
             Assert.Equal("Berlin,Graz,Wien,Berlin,Graz,Vienna", names(cities));
             var wien = Read<AreaDto>(Controller<AreaController>().GetArea(cities[2].Id.Value));
-            Assert.Equal(new[] { c.Austria.ToString(), "Austria" }, new[] { wien.ParentId, wien.ParentName });
+            Assert.Equal(new[] { c.Austria.ToString(), "Österreich" }, new[] { wien.ParentId, wien.ParentName });
             wien.AreaName = "Wien-Stadt";
             Assert.True(Read<bool>(Controller<AreaController>().PutData(c.City, Body(wien))));
             Assert.Equal("Berlin,Graz,Wien-Stadt", names(Read<List<AreaDto>>(Controller<AreaController>().GetAreasByAreaLevelId(c.Company, c.City, "de-DE"))));
@@ -263,6 +263,9 @@ namespace AlteLor.Modules.Tests
             Assert.Equal("J-1|Schweißer|Schweißer info|Wien|EDV|Vollzeit", show(id, "de-DE"));
             Assert.Equal("J-1|Welder|Welder info|Vienna|IT|Full time", show(id, "fr-FR"));
             Assert.Equal("J-2|||||", show(untitled, "de-DE"));
+            Controller<JobCategoryController>().PutDatas(c.Company, PerLanguage("Category", "Sales", null));
+            var sales = Read<List<JobCategoryDto>>(Controller<JobCategoryController>().GetList(c.Company)).Single(x => x.Category == "Sales").JobCategoryId;
+            Assert.Equal("J-3|Verkäufer|Verkäufer info|Wien||Vollzeit", show(NewListing(c, "J-3", c.Vienna, "Seller", "Verkäufer", category: sales), "de-DE"));
             Assert.Null(Read<JobListingDto>(Controller<JobListingController>().GetJobListingForPublic(c.Company, Guid.NewGuid(), "de-DE")));
         }
 
@@ -406,6 +409,9 @@ namespace AlteLor.Modules.Tests
             var file = Read<List<ListingFileDto>>(Controller<ListingFileController>().GetList(id)).Single();
             Assert.Equal(new[] { row.ToString(), "plan", $"/Portals/0/JobListingPro/{id}_plan.pdf" }, new[] { file.Id.ToString(), file.FileName, file.FileLink });
 
+            var planId = Convert.ToInt32(Rows<ListingFile>().Single().FileUrl.Replace("FileID=", ""));
+            Assert.False(Read<bool>(Controller<CandidateFileController>().DeleteApplicationFile(planId)));
+            Assert.True(File.Exists(path));
             Assert.False(Read<bool>(Controller<JobListingController>().Delete(Guid.NewGuid())));
             Assert.True(Read<bool>(Controller<JobListingController>().Delete(id)));
 

@@ -44,6 +44,9 @@ namespace AlteLor.Modules.Tests
             return request.Answer;
         }
 
+        /// <summary>Sets a site setting in the site's app domain, as a changed web.config value would.</summary>
+        public void Set(string key, string value) => DotNetNuke.Hosting.Site.Settings[key] = value;
+
         public override object InitializeLifetimeService() => null;
 
         private static void Copy(string source, string target)
@@ -150,6 +153,8 @@ namespace AlteLor.Modules.Tests
             var body = string.Join("&", form.Select(f => HttpUtility.UrlEncode(f.Key) + "=" + HttpUtility.UrlEncode(f.Value)));
             return Host.Send("POST", "Default.aspx", query, "application/x-www-form-urlencoded", body);
         }
+
+        protected void SiteSetting(string key, string value) => Host.Set(key, value);
 
         /// <summary>Calls a [ScriptService] web method with a JSON body and answers its "d".</summary>
         protected T Service<T>(string path, object args)

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using System.Web;
 using DotNetNuke.Entities.Modules;
 using DotNetNuke.Entities.Modules.Actions;
 using DotNetNuke.Entities.Tabs;
@@ -76,10 +77,10 @@ namespace AlteLor.Modules.AlviFen
             
             foreach (var item in result)
             {
-                sb.Append("map_config['" + item.MapId + "'].hover = '<b>" + item.Name + "</b><br><br>Found " +item.ListingCount + " listing(s)!';");
-                sb.Append("map_config['" + item.MapId + "'].url = '" + jobSearchPageUrl + item.AreaId + "';");
+                sb.Append("map_config['" + item.MapId + "'].hover = '<b>" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(item.Name)) + "</b><br><br>Found " +item.ListingCount + " listing(s)!';");
+                sb.Append("map_config['" + item.MapId + "'].url = '" + HttpUtility.JavaScriptStringEncode(jobSearchPageUrl + item.AreaId) + "';");
                 sb.Append("map_config['" + item.MapId + "'].target = 'same_window';");
-                sb.Append("map_config['" + item.MapId + "'].upColor = '" + color + "';");
+                sb.Append("map_config['" + item.MapId + "'].upColor = '" + HttpUtility.JavaScriptStringEncode(color) + "';");
                 sb.Append("map_config['" + item.MapId + "'].enable = true;");
             }
 

@@ -54,6 +54,12 @@ namespace AlteLor.Modules.CyroRen.WebServices
             Guid companyId = Guid.Parse(arguments[0]);
             int statusId = Convert.ToInt32(arguments[1]);
 
+            if (!UserService.Instance.IsAdmin() && GenericService<Company>.GetById(companyId)?.UserId != UserService.Instance.GetUserId())
+            {
+                HttpContext.Current.Response.StatusCode = 403;
+                return;
+            }
+
             string passedCulture = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
             LocalizationController.InitData initData = new LocalizationController.InitData()
             {

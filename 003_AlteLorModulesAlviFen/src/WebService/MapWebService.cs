@@ -4,6 +4,8 @@ using System.Web;
 using System.Web.Script.Serialization;
 using System.Web.Script.Services;
 using System.Web.Services;
+using DotNetNuke.Entities.Portals;
+using DotNetNuke.Entities.Users;
 using AlteLor.Modules.AlviFen.Components.Services;
 
 namespace AlteLor.Modules.AlviFen.WebService
@@ -19,6 +21,12 @@ namespace AlteLor.Modules.AlviFen.WebService
         {
             try
             {
+                var user = UserController.GetUserById(PortalSettings.Current.PortalId, PortalSettings.Current.UserId);
+                if (user == null || !user.IsInRole("Administrators"))
+                {
+                    return false;
+                }
+
                 MapConfigService.Save(stateId, areaId);
 
                 return true;

@@ -138,5 +138,13 @@ namespace AlteLor.Modules.CyroRen.Backend.Domain
                 return this.Equals((DomainObject)obj);
             }
         }
+
+        /// <summary>
+        /// Returns a hash code for this instance, taken from the Id as <see cref="Equals(DomainObject)"/> is.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return this.Id.GetHashCode();
+        }
     }
 }

@@ -173,7 +173,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
                 IEnumerable<ApplicationQuestion> applicationQuestions = GenericService<ApplicationQuestion>.GetAll().Where(c => c.QuestionGroupId == questionGroupId);
                 foreach (ApplicationQuestion applicationQuestion in applicationQuestions)
                 {
-                    GenericService<ApplicationQuestion>.Delete(applicationQuestion.Id);
+                    Delete(applicationQuestion.ApplicationQuestionId);
                 }
                 return true;
             }

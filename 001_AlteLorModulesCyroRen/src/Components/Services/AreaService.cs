@@ -21,7 +21,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
             _basicSettingService = basicSettingService;
 
             Mapper.CreateMap<Area, AreaDto>()
-                .ForMember(dest => dest.ParentName, opt => opt.MapFrom(src =>GetArea(src.ParentId, "").AreaName))
+                .ForMember(dest => dest.ParentName, opt => opt.MapFrom(src =>GetArea(src.ParentId, src.LanguageCode).AreaName))
                 .IgnoreAllNonExisting();
 
             Mapper.CreateMap<AreaDto, Area>()
@@ -179,7 +179,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
                 foreach (var area in list)
                 {
-                    DeleteById(area.Id);
+                    DeleteArea(area.Id);
                 }
                return true;
             }
@@ -232,7 +232,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
                 foreach (var area in list)
                 {
-                    DeleteById(area.Id);
+                    DeleteArea(area.Id);
                 }
                 return true;
             }

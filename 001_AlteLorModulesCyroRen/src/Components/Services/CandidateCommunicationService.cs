@@ -73,7 +73,10 @@ namespace AlteLor.Modules.CyroRen.Components.Services
             {
                 var candidateCommunication = GenericService<CandidateCommunication>.GetById(id);
 
-                _candidateFileService.Delete(candidateCommunication.CandidateId, id);
+                if (!_candidateFileService.Delete(candidateCommunication.CandidateId, id))
+                {
+                    return false;
+                }
                 GenericService<CandidateCommunication>.Delete(candidateCommunication);
 
                 return true;
@@ -88,12 +91,13 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             try
             {
+                var result = true;
                 foreach (var candidateCommunication in GenericService<CandidateCommunication>.GetAll().Where(c => c.CandidateId == candidateId))
                 {
-                    Delete(candidateCommunication.Id);
+                    result &= Delete(candidateCommunication.Id);
                 }
 
-                return true;
+                return result;
             }
             catch (Exception)
             {

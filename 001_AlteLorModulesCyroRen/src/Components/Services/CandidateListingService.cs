@@ -86,9 +86,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
                     }
                 }
                 cd.Title = listingTitle != null ? listingTitle.Title : "";
-                cd.Area = area.AreaName;
-                cd.JobType = jobType.JobTypeValue;
-                cd.JobCategory = jobCategory.Category;
+                cd.Area = area?.AreaName ?? "";
+                cd.JobType = jobType?.JobTypeValue ?? "";
+                cd.JobCategory = jobCategory?.Category ?? "";
                 cd.Message = message;
                 cd.CandidateFiles = candidateFilesDto;
                 cd.Status = CandidateStatusService.GetById(cd.StatusId).Status;
@@ -152,12 +152,13 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             try
             {
+                var result = true;
                 foreach (var candidateListing in GenericService<CandidateListing>.GetAll().Where(c => c.CandidateId == candidateId))
                 {
-                    Delete(candidateListing.Id);
+                    result &= Delete(candidateListing.Id);
                 }
 
-                return true;
+                return result;
             }
             catch (Exception)
             {
@@ -169,12 +170,13 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             try
             {
+                var result = true;
                 foreach (var candidateListing in GenericService<CandidateListing>.GetAll().Where(c => c.JobListingId == listingId))
                 {
-                    Delete(candidateListing.Id);
+                    result &= Delete(candidateListing.Id);
                 }
 
-                return true;
+                return result;
             }
             catch (Exception)
             {

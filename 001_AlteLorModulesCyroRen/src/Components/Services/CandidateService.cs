@@ -214,6 +214,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
         #region Private Members
 
+        [ThreadStatic]
         static DataTable _dataTable;
         private readonly ICandidateCommunicationService _candidateCommunicationService;
         private readonly ICandidateListingService _candidateListingService;

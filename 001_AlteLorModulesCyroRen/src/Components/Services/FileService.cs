@@ -108,6 +108,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
                     PermissionKey = systemFolderWrite.PermissionKey,
                     AllowAccess = false
                 });
+                DotNetNuke.Security.Permissions.FolderPermissionController.SaveFolderPermissions(newFolder);
             }
         }
 
@@ -140,7 +141,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
                 var fileExtension = Path.GetExtension(fileName);
                 if (string.IsNullOrEmpty(fileExtension))
                     return fileName;
-                return fileName.Replace("." + fileExtension.Substring(1), "");
+                return fileName.Substring(0, fileName.Length - fileExtension.Length);
             }
 
             return null;

@@ -145,9 +145,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 			{
 				jobListingDto.Title = _listingTitleService.GetListingTitle((Guid)jobListingDto.Id, languageCode)?.Title ?? "";
 				jobListingDto.JobInfo = _listingInfoService.GetListinginfo((Guid)jobListingDto.Id, languageCode)?.InfoValue ?? "";
-				jobListingDto.Area = !string.IsNullOrEmpty(jobListingDto.AreaId) ? _areaService.GetArea(Guid.Parse(jobListingDto.AreaId), languageCode).AreaName : "";
-				jobListingDto.Category = !string.IsNullOrEmpty(jobListingDto.JobCategoryId) ? _jobCategoryService.GetJobCategory(Guid.Parse(jobListingDto.JobCategoryId), languageCode).Category : "";
-				jobListingDto.JobType = !string.IsNullOrEmpty(jobListingDto.JobTypeId) ? _jobTypeService.GetJobType(Guid.Parse(jobListingDto.JobTypeId), languageCode).JobTypeValue : "";
+				jobListingDto.Area = !string.IsNullOrEmpty(jobListingDto.AreaId) ? _areaService.GetArea(Guid.Parse(jobListingDto.AreaId), languageCode)?.AreaName ?? "" : "";
+				jobListingDto.Category = !string.IsNullOrEmpty(jobListingDto.JobCategoryId) ? _jobCategoryService.GetJobCategory(Guid.Parse(jobListingDto.JobCategoryId), languageCode)?.Category ?? "" : "";
+				jobListingDto.JobType = !string.IsNullOrEmpty(jobListingDto.JobTypeId) ? _jobTypeService.GetJobType(Guid.Parse(jobListingDto.JobTypeId), languageCode)?.JobTypeValue ?? "" : "";
 			}
 			return jobListings1;
 		}
@@ -167,9 +167,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 			
 			jobListingDto.Title = _listingTitleService.GetListingTitle((Guid)jobListingDto.Id, languageCode)?.Title ?? "";
 			jobListingDto.JobInfo = _listingInfoService.GetListinginfo((Guid)jobListingDto.Id, languageCode)?.InfoValue ?? "";
-			jobListingDto.Area = !string.IsNullOrEmpty(jobListingDto.AreaId) ? _areaService.GetArea(Guid.Parse(jobListingDto.AreaId), languageCode).AreaName : "";
-			jobListingDto.Category = !string.IsNullOrEmpty(jobListingDto.JobCategoryId) ? _jobCategoryService.GetJobCategory(Guid.Parse(jobListingDto.JobCategoryId), languageCode).Category : "";
-			jobListingDto.JobType = !string.IsNullOrEmpty(jobListingDto.JobTypeId) ? _jobTypeService.GetJobType(Guid.Parse(jobListingDto.JobTypeId), languageCode).JobTypeValue : "";
+			jobListingDto.Area = !string.IsNullOrEmpty(jobListingDto.AreaId) ? _areaService.GetArea(Guid.Parse(jobListingDto.AreaId), languageCode)?.AreaName ?? "" : "";
+			jobListingDto.Category = !string.IsNullOrEmpty(jobListingDto.JobCategoryId) ? _jobCategoryService.GetJobCategory(Guid.Parse(jobListingDto.JobCategoryId), languageCode)?.Category ?? "" : "";
+			jobListingDto.JobType = !string.IsNullOrEmpty(jobListingDto.JobTypeId) ? _jobTypeService.GetJobType(Guid.Parse(jobListingDto.JobTypeId), languageCode)?.JobTypeValue ?? "" : "";
 			
 			return jobListingDto;
 		}

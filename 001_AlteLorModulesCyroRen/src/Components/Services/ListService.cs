@@ -25,7 +25,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
             foreach (CultureInfo culture in cultures)
             {
-                var region = new RegionInfo(culture.LCID);
+                var region = new RegionInfo(culture.Name);
 
                 if (!languages.ContainsKey(String.Format("{0} - {1}", region.NativeName, culture.Parent.NativeName)) &&
                     !languages.ContainsValue(String.Format("{0}-{1}", culture.Parent.TwoLetterISOLanguageName,

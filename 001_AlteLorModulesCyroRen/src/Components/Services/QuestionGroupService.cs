@@ -48,7 +48,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         public Guid Save(Guid companyId, QuestionGroupDto questionGroupDto)
         {
             Guid questionGroupId;
-            if (questionGroupDto.QuestionGroupId == null)
+            if (questionGroupDto.Id == null)
             {
                 //new one, add for all languages
                 questionGroupId = AddGroups(companyId, questionGroupDto);

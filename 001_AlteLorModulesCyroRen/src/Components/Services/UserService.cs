@@ -13,7 +13,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         public bool IsAdmin()
         {
             var user = DotNetNuke.Entities.Users.UserController.GetUserById(DotNetNuke.Entities.Portals.PortalSettings.Current.PortalId, DotNetNuke.Entities.Portals.PortalSettings.Current.UserId);      
-            return user.IsInRole("Administrators");
+            return user != null && user.IsInRole("Administrators");
 
         }
 

@@ -118,8 +118,12 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         {
             try
             {
-                _fileService.DeleteFile(id);
-                return Request.CreateResponse(HttpStatusCode.OK, true);
+                var isApplicationFile = _fileService.GetApplicationFileId(_fileService.GetFileName(id), PortalSettings.Current.PortalId) == id;
+                if (isApplicationFile)
+                {
+                    _fileService.DeleteFile(id);
+                }
+                return Request.CreateResponse(HttpStatusCode.OK, isApplicationFile);
             }
             catch (Exception)
             {

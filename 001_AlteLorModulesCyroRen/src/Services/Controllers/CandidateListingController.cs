@@ -58,7 +58,7 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
 
         [HttpPost]
         [ValidateAntiForgeryToken]
-        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.Anonymous)]
+        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.Edit)]
         public HttpResponseMessage PutUpdateData(Guid candidateId, Guid listingId, int statusId)
         {
 
@@ -68,7 +68,7 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
 
         [HttpPost]
         [ValidateAntiForgeryToken]
-        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.View)]
+        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.Edit)]
         public HttpResponseMessage Delete(Guid id)
         {
             var result = _candidateListingService.Delete(id);

@@ -85,7 +85,7 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
 
         [HttpPost]
         [ValidateAntiForgeryToken]
-        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.View)]
+        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.Edit)]
         public HttpResponseMessage Delete(Guid id)
         {
             var result = _companyService.Delete(id);

@@ -46,7 +46,7 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
 
         [HttpPost]
         [ValidateAntiForgeryToken]
-        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.View)]
+        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.Edit)]
         public HttpResponseMessage PutData(int moduleId, Guid companyId)
         {
             var result = _companyModuleService.Save(moduleId, companyId);
@@ -55,7 +55,7 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
 
         [HttpPost]
         [ValidateAntiForgeryToken]
-        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.View)]
+        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.Edit)]
         public HttpResponseMessage Delete(int moduleId, Guid companyId)
         {
             var result = _companyModuleService.Delete(moduleId, companyId);

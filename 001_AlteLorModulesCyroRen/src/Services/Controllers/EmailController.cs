@@ -39,7 +39,7 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
 
         [HttpPost]
         [ValidateAntiForgeryToken]
-        [DnnModuleAuthorize(AccessLevel = SecurityAccessLevel.View)]
+        [DnnModuleAuthorize(AccessLevel = SecurityAccessLevel.Edit)]
         public HttpResponseMessage Send(object email)
         {
             //Converting object into EmailDto

@@ -45,7 +45,7 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
             var settings = new JsonSerializerSettings();
             Type dynamicDefination = typeof(ListingInfoDto);
 
-            if (string.IsNullOrEmpty((((JObject)listingInfo).GetValue("Id")).ToString()))
+            if (string.IsNullOrEmpty((((JObject)listingInfo).GetValue("Id"))?.ToString()))
             {
                 ((JObject)listingInfo)["Id"] = Guid.Empty;
             }

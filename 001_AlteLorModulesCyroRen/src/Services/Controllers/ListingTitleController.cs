@@ -45,7 +45,7 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
             var settings = new JsonSerializerSettings();
             Type dynamicDefination = typeof(ListingTitleDto);
 
-            if (string.IsNullOrEmpty((((JObject)listingTitle).GetValue("Id")).ToString()))
+            if (string.IsNullOrEmpty((((JObject)listingTitle).GetValue("Id"))?.ToString()))
             {
                 ((JObject)listingTitle)["Id"] = Guid.Empty;
             }

@@ -43,5 +43,10 @@ namespace AlteLor.Modules.AlviFen.Components.Domain
                 return false;
             return Equals((DomainObject)obj);
         }
+
+        public override int GetHashCode()
+        {
+            return Id.GetHashCode();
+        }
     }
 }

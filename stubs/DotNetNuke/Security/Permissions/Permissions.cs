@@ -1,5 +1,6 @@
 // Stand-in for DNN's permissions: the folder permissions the site knows, and a folder's permission list.
 using System.Collections;
+using DotNetNuke.Services.FileSystem;
 
 namespace DotNetNuke.Security.Permissions
 {
@@ -52,6 +53,14 @@ namespace DotNetNuke.Security.Permissions
         public int Add(FolderPermissionInfo value)
         {
             return List.Add(value);
+        }
+    }
+
+    public class FolderPermissionController
+    {
+        /// <summary>The stand-in keeps no permission store (permissions are not enforced here), so there is nothing to write.</summary>
+        public static void SaveFolderPermissions(IFolderInfo folder)
+        {
         }
     }
 }
