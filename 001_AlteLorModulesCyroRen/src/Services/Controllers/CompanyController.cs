@@ -73,7 +73,7 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
 
         [HttpPost]
         [ValidateAntiForgeryToken]
-        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.View)]
+        [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.Edit)]
         public HttpResponseMessage PutData(int portalId, object company)
         {
             var settings = new Newtonsoft.Json.JsonSerializerSettings { };
