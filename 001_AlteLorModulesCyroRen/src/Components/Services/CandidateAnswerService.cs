@@ -58,9 +58,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
         public CandidateAnswerDto GetById(System.Guid id)
         {
-            var applicationAnswer = GenericService<Backend.Domain.CandidateAnswer>.GetById(id);
+            var candidateAnswer = GenericService<Backend.Domain.CandidateAnswer>.GetById(id);
 
-            return applicationAnswer == null ? null : AutoMapper.Mapper.Map<CandidateAnswerDto>(applicationAnswer);
+            return candidateAnswer == null ? null : AutoMapper.Mapper.Map<CandidateAnswerDto>(candidateAnswer);
         }
 
         public System.Guid Save(CandidateAnswerDto candidateAnswerDto)
@@ -102,9 +102,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             try
             {
-                foreach (var x in GenericService<Backend.Domain.CandidateAnswer>.GetAll().Where(c => c.CandidateId == candidateId))
+                foreach (var candidateAnswer in GenericService<Backend.Domain.CandidateAnswer>.GetAll().Where(c => c.CandidateId == candidateId))
                 {
-                    GenericService<Backend.Domain.CandidateAnswer>.Delete(x.Id);
+                    GenericService<Backend.Domain.CandidateAnswer>.Delete(candidateAnswer.Id);
                 }
                 return true;
             }
@@ -118,9 +118,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             try
             {
-                foreach (var x in GenericService<Backend.Domain.CandidateAnswer>.GetAll().Where(c => c.ApplicationAnswerId == applicationAnswerId))
+                foreach (var candidateAnswer in GenericService<Backend.Domain.CandidateAnswer>.GetAll().Where(c => c.ApplicationAnswerId == applicationAnswerId))
                 {
-                    GenericService<Backend.Domain.CandidateAnswer>.Delete(x.Id);
+                    GenericService<Backend.Domain.CandidateAnswer>.Delete(candidateAnswer.Id);
                 }
                 return true;
             }

@@ -67,14 +67,14 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             var defaultLanguage = _basicSettingService.GetDefaultLanguage(PortalSettings.Current.PortalId);
             var result = Mapper.Map<IEnumerable<CandidateListingDto>>(GenericService<CandidateListing>.GetAll().Where(c => c.CandidateId == candidateId));
-            foreach (var cd in result)
+            foreach (var candidateListingDto in result)
             {
-                var listing = GenericService<JobListing>.GetById(cd.JobListingId);
-                var listingTitle = _listingTitleService.GetListingTitle(cd.JobListingId, defaultLanguage);
+                var listing = GenericService<JobListing>.GetById(candidateListingDto.JobListingId);
+                var listingTitle = _listingTitleService.GetListingTitle(candidateListingDto.JobListingId, defaultLanguage);
                 var area = _areaService.GetArea(listing.AreaId, defaultLanguage);
                 var jobType = _jobTypeService.GetJobType(listing.JobTypeId, defaultLanguage);
                 var jobCategory = _jobCategoryService.GetJobCategory(listing.JobCategoryId, defaultLanguage);
-                var communicationDto = _candidateCommunicationService.GetAll(candidateId, cd.JobListingId).FirstOrDefault();
+                var communicationDto = _candidateCommunicationService.GetAll(candidateId, candidateListingDto.JobListingId).FirstOrDefault();
                 var candidateFilesDto = new List<CandidateFileDto>();
                 var message = "";
                 if (communicationDto != null)
@@ -85,13 +85,13 @@ namespace AlteLor.Modules.CyroRen.Components.Services
                         candidateFilesDto = _candidateFileService.GetAll(candidateId, communicationDto.Id.Value).ToList();
                     }
                 }
-                cd.Title = listingTitle != null ? listingTitle.Title : "";
-                cd.Area = area?.AreaName ?? "";
-                cd.JobType = jobType?.JobTypeValue ?? "";
-                cd.JobCategory = jobCategory?.Category ?? "";
-                cd.Message = message;
-                cd.CandidateFiles = candidateFilesDto;
-                cd.Status = CandidateStatusService.GetById(cd.StatusId).Status;
+                candidateListingDto.Title = listingTitle != null ? listingTitle.Title : "";
+                candidateListingDto.Area = area?.AreaName ?? "";
+                candidateListingDto.JobType = jobType?.JobTypeValue ?? "";
+                candidateListingDto.JobCategory = jobCategory?.Category ?? "";
+                candidateListingDto.Message = message;
+                candidateListingDto.CandidateFiles = candidateFilesDto;
+                candidateListingDto.Status = CandidateStatusService.GetById(candidateListingDto.StatusId).Status;
             }
             return result;
         }

@@ -119,9 +119,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             try
             {
-                foreach (var c in GenericService<Candidate>.GetAll().Where(c => c.CompanyId == companyId))
+                foreach (var candidate in GenericService<Candidate>.GetAll().Where(c => c.CompanyId == companyId))
                 {
-                    Delete(c.Id);
+                    Delete(candidate.Id);
                 }
                 return true;
             }
@@ -154,12 +154,12 @@ namespace AlteLor.Modules.CyroRen.Components.Services
                             .OrderBy(c => c.LastName).ThenBy(c => c.FirstName).ToList();
 
             var currentCulture = Thread.CurrentThread.CurrentCulture.Name;
-            var js = new LocalizationController.InitData
+            var initData = new LocalizationController.InitData
             {
                 ClientResources = LocalizationProvider.Instance.GetCompiledResourceFile(PortalSettings.Current, "/DesktopModules/CyroRen/App_LocalResources/ClientResources.resx", currentCulture)
             };
 
-            return ExcelService.GetStream(candidates, js).ToArray();
+            return ExcelService.GetStream(candidates, initData).ToArray();
         }
 
         public static DataTable GetDataTable(List<Candidate> candidates, LocalizationController.InitData initData)
