@@ -140,8 +140,8 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 			}
 
 			IEnumerable<JobListingDto> jobListingDtos = Mapper.Map<IEnumerable<JobListingDto>>(jobListings);
-			JobListingDto[] jobListings1 = jobListingDtos as JobListingDto[] ?? jobListingDtos.ToArray();
-			foreach (var jobListingDto in jobListings1.Where(jobListingDto => jobListingDto.Id.HasValue))
+			JobListingDto[] jobListingDtoArray = jobListingDtos as JobListingDto[] ?? jobListingDtos.ToArray();
+			foreach (var jobListingDto in jobListingDtoArray.Where(jobListingDto => jobListingDto.Id.HasValue))
 			{
 				jobListingDto.Title = _listingTitleService.GetListingTitle((Guid)jobListingDto.Id, languageCode)?.Title ?? "";
 				jobListingDto.JobInfo = _listingInfoService.GetListinginfo((Guid)jobListingDto.Id, languageCode)?.InfoValue ?? "";
@@ -149,7 +149,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 				jobListingDto.Category = !string.IsNullOrEmpty(jobListingDto.JobCategoryId) ? _jobCategoryService.GetJobCategory(Guid.Parse(jobListingDto.JobCategoryId), languageCode)?.Category ?? "" : "";
 				jobListingDto.JobType = !string.IsNullOrEmpty(jobListingDto.JobTypeId) ? _jobTypeService.GetJobType(Guid.Parse(jobListingDto.JobTypeId), languageCode)?.JobTypeValue ?? "" : "";
 			}
-			return jobListings1;
+			return jobListingDtoArray;
 		}
 
 		public JobListingDto GetById(Guid id)

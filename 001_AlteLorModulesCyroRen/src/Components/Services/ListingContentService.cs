@@ -121,9 +121,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             try
             {
-                foreach (var dep in GenericService<ListingContent>.GetAll().Where(c => c.JobListingId == listingId && c.LanguageCode == languageCode))
+                foreach (var listingContent in GenericService<ListingContent>.GetAll().Where(c => c.JobListingId == listingId && c.LanguageCode == languageCode))
                 {
-                    GenericService<ListingContent>.Delete(dep);
+                    GenericService<ListingContent>.Delete(listingContent);
                 }
                 return true;
             }
@@ -140,9 +140,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             try
             {
-                foreach (var dep in GenericService<ListingContent>.GetAll().Where(c => c.ListingCategoryId == listingCategoryId))
+                foreach (var listingContent in GenericService<ListingContent>.GetAll().Where(c => c.ListingCategoryId == listingCategoryId))
                 {
-                    GenericService<ListingContent>.Delete(dep);
+                    GenericService<ListingContent>.Delete(listingContent);
                 }
                 return true;
             }
@@ -159,9 +159,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             try
             {
-                foreach (var dep in GenericService<ListingContent>.GetAll().Where(c => c.JobListingId == listingId))
+                foreach (var listingContent in GenericService<ListingContent>.GetAll().Where(c => c.JobListingId == listingId))
                 {
-                    GenericService<ListingContent>.Delete(dep);
+                    GenericService<ListingContent>.Delete(listingContent);
                 }
                 return true;
             }

@@ -51,30 +51,30 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
         public Guid Save(Guid listingId, ListingFileDto listingFileDto)
         {
-            ListingFile ListingFile;
+            ListingFile listingFile;
             if (listingFileDto.Id == null || listingFileDto.Id == Guid.Empty)
             {
 
-                ListingFile = new ListingFile();
-                Mapper.Map(listingFileDto, ListingFile);
-                ListingFile.JobListingId = listingId;
-                GenericService<ListingFile>.Create(ListingFile);
+                listingFile = new ListingFile();
+                Mapper.Map(listingFileDto, listingFile);
+                listingFile.JobListingId = listingId;
+                GenericService<ListingFile>.Create(listingFile);
             }
             else
             {
-                ListingFile = GenericService<ListingFile>.GetById(listingFileDto.Id.Value);
-                Mapper.Map(listingFileDto, ListingFile);
-                GenericService<ListingFile>.Update(ListingFile);
+                listingFile = GenericService<ListingFile>.GetById(listingFileDto.Id.Value);
+                Mapper.Map(listingFileDto, listingFile);
+                GenericService<ListingFile>.Update(listingFile);
             }
-            return ListingFile.Id;
+            return listingFile.Id;
         }
 
         public bool Delete(Guid id)
         {
             try
             {
-                ListingFileDto ListingFileDto = GetById(id);
-                _fileService.DeleteFile(Convert.ToInt32(ListingFileDto.FileUrl.Replace("FileID=", "")));
+                ListingFileDto listingFileDto = GetById(id);
+                _fileService.DeleteFile(Convert.ToInt32(listingFileDto.FileUrl.Replace("FileID=", "")));
                 GenericService<ListingFile>.Delete(id);
                 return true;
             }

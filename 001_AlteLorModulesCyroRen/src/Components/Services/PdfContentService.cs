@@ -200,14 +200,14 @@ namespace AlteLor.Modules.CyroRen.Components.Services
             cell.BorderColor = BaseColor.LightGray;
             table.AddCell(cell);
 
-            string val = "";
+            string areaName = "";
             if (jobListing.AreaId.HasValue)
             {
                 var area = GenericService<Area>.GetAll().FirstOrDefault(c => c.AreaId == jobListing.AreaId.Value && string.Equals(c.LanguageCode, languageCode, StringComparison.CurrentCultureIgnoreCase));
-                val = (area != null ? area.AreaName : "");
+                areaName = (area != null ? area.AreaName : "");
             }
 
-            cell = new PdfPCell(new Phrase(val, new Font(Font.HELVETICA, 9, Font.NORMAL, BaseColor.DarkGray))) { VerticalAlignment = Element.ALIGN_TOP };
+            cell = new PdfPCell(new Phrase(areaName, new Font(Font.HELVETICA, 9, Font.NORMAL, BaseColor.DarkGray))) { VerticalAlignment = Element.ALIGN_TOP };
             cell.BorderWidth = 0f;
             cell.BorderWidthBottom = 1f;
             cell.PaddingBottom = 6f;
