@@ -81,21 +81,21 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             var prevId = "";
 
-            foreach (var c in GetAll(companyId).OrderBy(c => c.AreaLevelId).ThenBy(c => c.LanguageCode))
+            foreach (var areaLevelDto in GetAll(companyId).OrderBy(c => c.AreaLevelId).ThenBy(c => c.LanguageCode))
             {
                 // only create it once for each level
-                if (c.AreaLevelId.ToString() != prevId)
+                if (areaLevelDto.AreaLevelId.ToString() != prevId)
                 {
                     var addLanguageInfo = new AreaLevel();
-                    Mapper.Map(c, addLanguageInfo);
+                    Mapper.Map(areaLevelDto, addLanguageInfo);
                     addLanguageInfo.AreaLevelName += " (!)";
                     addLanguageInfo.LanguageCode = languageCode;
                     GenericService<AreaLevel>.Create(addLanguageInfo);
 
 
-                    _areaService.AddLanguage(c.AreaLevelId, languageCode);
+                    _areaService.AddLanguage(areaLevelDto.AreaLevelId, languageCode);
                 }
-                prevId = c.AreaLevelId.ToString();
+                prevId = areaLevelDto.AreaLevelId.ToString();
             }
         }
 

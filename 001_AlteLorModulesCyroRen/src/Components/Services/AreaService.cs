@@ -121,10 +121,10 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
         public void AddLanguage(Guid areaLevelId, string languageCode)
         {
-            string areaId = "";
+            string previousAreaId = "";
             foreach (var entity in GetAll(areaLevelId).OrderBy(c => c.AreaId).ThenBy(c => c.LanguageCode))
             {
-                if (entity.AreaId.ToString() != areaId)
+                if (entity.AreaId.ToString() != previousAreaId)
                 {
                     var area = new Area();
                     Mapper.Map<AreaDto, Area>(entity, area);
@@ -132,7 +132,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
                     area.LanguageCode = languageCode;
                     GenericService<Area>.Create(area);
                 }
-                areaId = entity.AreaId.ToString();
+                previousAreaId = entity.AreaId.ToString();
             }
         }
 

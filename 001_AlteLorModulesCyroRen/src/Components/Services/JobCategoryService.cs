@@ -79,20 +79,20 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
         public void AddLanguage(Guid companyId, string languageCode)
         {
-            var keyId = "";
+            var previousId = "";
 
-            foreach (var jobCategoryDtoAll in GetAll(companyId).OrderBy(c => c.JobCategoryId).ThenBy(c => c.LanguageCode))
+            foreach (var jobCategoryDto in GetAll(companyId).OrderBy(c => c.JobCategoryId).ThenBy(c => c.LanguageCode))
             {
-                if (jobCategoryDtoAll.JobCategoryId.ToString() != keyId)
+                if (jobCategoryDto.JobCategoryId.ToString() != previousId)
                 {
                     var jobCategory = new JobCategory();
-                    Mapper.Map(jobCategoryDtoAll, jobCategory);
+                    Mapper.Map(jobCategoryDto, jobCategory);
                     jobCategory.Category += " (!)";
                     jobCategory.LanguageCode = languageCode;
                     GenericService<JobCategory>.Create(jobCategory);
 
                 }
-                keyId = jobCategoryDtoAll.JobCategoryId.ToString();
+                previousId = jobCategoryDto.JobCategoryId.ToString();
             }
         }
 

@@ -97,13 +97,13 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
         public void Create(Guid companyId, List<JobTypeDto> jobTypeDtos)
         {
-            var guid = Guid.NewGuid();
+            var jobTypeId = Guid.NewGuid();
             foreach (JobTypeDto jobTypeDto in jobTypeDtos)
             {   
                 var jobType = new JobType();
                 Mapper.Map(jobTypeDto, jobType);
                 jobType.CompanyId = companyId;
-                jobType.JobTypeId = guid;
+                jobType.JobTypeId = jobTypeId;
                 GenericService<JobType>.Create(jobType);
             }
         }

@@ -84,19 +84,19 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         /// </summary>
         public void AddLanguage(Guid companyId, string languageCode)
         {
-            var controlKey = "";
+            var previousId = "";
 
             foreach (var category in GetAll(companyId).OrderBy(c => c.ListingCategoryId).ThenBy(c => c.LanguageCode))
             {
-                if (category.ListingCategoryId.ToString() != controlKey)
+                if (category.ListingCategoryId.ToString() != previousId)
                 {
-                    var lsCat = new ListingCategory();
-                    Mapper.Map(category, lsCat);
-                    lsCat.Category = lsCat.Category + " (!)";
-                    lsCat.LanguageCode = languageCode;
-                    GenericService<ListingCategory>.Create(lsCat);
+                    var listingCategory = new ListingCategory();
+                    Mapper.Map(category, listingCategory);
+                    listingCategory.Category = listingCategory.Category + " (!)";
+                    listingCategory.LanguageCode = languageCode;
+                    GenericService<ListingCategory>.Create(listingCategory);
                 }
-                controlKey = category.ListingCategoryId.ToString();
+                previousId = category.ListingCategoryId.ToString();
             }
         }
 
