@@ -32,16 +32,16 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
         public ApplicationAnswerDto GetApplicationAnswerById(Guid applicationAnswerId, string languageCode)
         {
-            var a = GenericService<ApplicationAnswer>.GetAll()
+            var applicationAnswer = GenericService<ApplicationAnswer>.GetAll()
                                                      .FirstOrDefault(c => c.ApplicationAnswerId == applicationAnswerId &&
                                                                           string.Equals(c.LanguageCode, languageCode, StringComparison.CurrentCultureIgnoreCase));
-            return a == null ? null : Mapper.Map<ApplicationAnswerDto>(a);
+            return applicationAnswer == null ? null : Mapper.Map<ApplicationAnswerDto>(applicationAnswer);
         }
 
         public ApplicationAnswerDto GetById(Guid id)
         {
-            var a = GenericService<ApplicationAnswer>.GetById(id);
-            return a == null ? null : Mapper.Map<ApplicationAnswerDto>(a);
+            var applicationAnswer = GenericService<ApplicationAnswer>.GetById(id);
+            return applicationAnswer == null ? null : Mapper.Map<ApplicationAnswerDto>(applicationAnswer);
         }
 
         public Guid Save(Guid companyId, ApplicationAnswerDto applicationAnswerDto)
@@ -53,11 +53,11 @@ namespace AlteLor.Modules.CyroRen.Components.Services
             }
             else
             {
-                var a = GenericService<ApplicationAnswer>.GetById(applicationAnswerDto.Id.Value);
-                applicationAnswerId = a.ApplicationAnswerId;
+                var applicationAnswer = GenericService<ApplicationAnswer>.GetById(applicationAnswerDto.Id.Value);
+                applicationAnswerId = applicationAnswer.ApplicationAnswerId;
 
-                Mapper.Map(applicationAnswerDto, a);
-                GenericService<ApplicationAnswer>.Update(a);
+                Mapper.Map(applicationAnswerDto, applicationAnswer);
+                GenericService<ApplicationAnswer>.Update(applicationAnswer);
             }
 
             return applicationAnswerId;

@@ -51,7 +51,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
             if (files != "")
             {
                 var fileList = files.TrimEnd('|').Split('|');
-                var allPath = fileList.Select(filId => _fileService.GetPhysicalPath(Convert.ToInt32(filId)));
+                var allPath = fileList.Select(fileId => _fileService.GetPhysicalPath(Convert.ToInt32(fileId)));
 
                 return Mail.SendMail(
                     Host.HostEmail,

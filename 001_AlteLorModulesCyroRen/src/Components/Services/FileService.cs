@@ -84,9 +84,9 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
         public void CreateFolder(int portalId, string folder)
         {
-            var relativePath = FolderManager.Instance.GetFolder(portalId, folder);
+            var existingFolder = FolderManager.Instance.GetFolder(portalId, folder);
 
-            if (relativePath == null)
+            if (existingFolder == null)
             {
                 var newFolder = DotNetNuke.Services.FileSystem.FolderManager.Instance.AddFolder(portalId, folder);
 

@@ -57,8 +57,8 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         {
             try
             {
-                var questionGoups = GenericService<QuestionGroup>.GetAll().Count(c => c.QuestionCategoryId == id);
-                if (questionGoups > 0)
+                var questionGroupCount = GenericService<QuestionGroup>.GetAll().Count(c => c.QuestionCategoryId == id);
+                if (questionGroupCount > 0)
                 {
                     return false;
                 }
