@@ -79,8 +79,8 @@ namespace AlteLor.Modules.CyroRen.Components.Services
         /// Creates areas.
         /// </summary>
         /// <param name="areaLevelId">The area level identifier.</param>
-        /// <param name="areaLevelDtos">The area level dto.</param>
-        void Create(Guid areaLevelId, List<AreaDto> areaLevelDtos);
+        /// <param name="areaDtos">The area dto.</param>
+        void Create(Guid areaLevelId, List<AreaDto> areaDtos);
 
 		/// <summary>
 		/// Updates the specified company identifier.
