@@ -116,7 +116,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
 				if (area.AreaLevelId == topLevel.AreaLevelId)
 				{
-					jobListings = jobListings.Where(c => areas.Any(cat => cat.Id == c.AreaId));
+					jobListings = jobListings.Where(c => areas.Any(filter => filter.Id == c.AreaId));
 				}
 				else
 				{
@@ -125,7 +125,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 					{
 						areaIds = GetParentList(areaIds, languageCode);
 					}
-					jobListings = jobListings.Where(c => areaIds.Any(cat => cat.Id == c.AreaId));
+					jobListings = jobListings.Where(c => areaIds.Any(filter => filter.Id == c.AreaId));
 				}
 			}
 
@@ -136,7 +136,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 
 			if (types != null && types.Count > 0)
 			{
-				jobListings = jobListings.Where(c => types.Any(cat => cat.Id == c.JobTypeId));
+				jobListings = jobListings.Where(c => types.Any(filter => filter.Id == c.JobTypeId));
 			}
 
 			IEnumerable<JobListingDto> jobListingDtos = Mapper.Map<IEnumerable<JobListingDto>>(jobListings);
@@ -271,7 +271,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 			{
 				areaIds = GetParentList(areaIds, languageCode);
 			}
-			return GenericService<JobListing>.GetAll().Count(c => areaIds.Any(cat => cat.Id == c.AreaId));
+			return GenericService<JobListing>.GetAll().Count(c => areaIds.Any(filter => filter.Id == c.AreaId));
 		}
 
 		public int CountByAreaLevelId(Guid areaLevelId, Guid companyId, string languageCode)
@@ -290,7 +290,7 @@ namespace AlteLor.Modules.CyroRen.Components.Services
 			{
 				areaIds = GetParentList(areaIds, languageCode);
 			}
-			return GenericService<JobListing>.GetAll().Count(c => areaIds.Any(cat => cat.Id == c.AreaId));
+			return GenericService<JobListing>.GetAll().Count(c => areaIds.Any(filter => filter.Id == c.AreaId));
 		}
 
 		public int CountByJobCategoryId(Guid jobCategoryId)
