@@ -7,37 +7,37 @@ namespace  AlteLor.Modules.AlviFen.Components.Services
     {
         public static string GetValue(string settingName, int portalId)
         {
-            var obj = GetSettingbyName(settingName, portalId);
-            return obj == null ? "" : obj.SettingValue;
+            var setting = GetSettingbyName(settingName, portalId);
+            return setting == null ? "" : setting.SettingValue;
         }
 
         public static void SetValue(string settingName, string settingValue, int portalId)
         {
             bool exist = true;
-            var obj = GetSettingbyName(settingName, portalId);
-            if (obj == null)
+            var setting = GetSettingbyName(settingName, portalId);
+            if (setting == null)
             {
-                obj = new BasicSetting();
+                setting = new BasicSetting();
                 exist = false;
             }
-            obj.PortalId = portalId;
-            obj.SettingName = settingName;
-            obj.SettingValue = settingValue ?? "";
+            setting.PortalId = portalId;
+            setting.SettingName = settingName;
+            setting.SettingValue = settingValue ?? "";
 
             if (exist)
             {
-                Update(obj);
+                Update(setting);
             }
             else
             {
-                Create(obj);
+                Create(setting);
             }
         }
 
         public static bool Exist(string settingName, int portalId)
         {
-            var obj = GetSettingbyName(settingName, portalId);
-            return obj != null;
+            var setting = GetSettingbyName(settingName, portalId);
+            return setting != null;
         }
 
         public static bool Exist(int portalId)
@@ -48,8 +48,8 @@ namespace  AlteLor.Modules.AlviFen.Components.Services
 
         public static string GetDefaultLanguage(int portalId)
         {
-            var obj = GetSettingbyName("DefaultLanguage", portalId);
-            return obj == null ? "" : obj.SettingValue;
+            var setting = GetSettingbyName("DefaultLanguage", portalId);
+            return setting == null ? "" : setting.SettingValue;
         }
 
         private static BasicSetting GetSettingbyName(string settingName, int portalId)
