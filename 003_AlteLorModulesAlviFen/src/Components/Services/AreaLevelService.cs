@@ -22,17 +22,13 @@ namespace AlteLor.Modules.AlviFen.Components.Services
         {
             var list = GenericService<AreaLevel>.GetAll().OrderByDescending(c => c.LevelId);
 
-            var result = list.Where(c => c.CompanyId == companyId && String.Equals(c.LanguageCode, languageCode, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
-
-            return result;
+            return list.Where(c => c.CompanyId == companyId && String.Equals(c.LanguageCode, languageCode, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
         }
 
         public static AreaLevel GetByAreaLevelId(Guid areaLevelId, string languageCode)
         {
-            var result = GenericService<AreaLevel>.GetAll()
+            return GenericService<AreaLevel>.GetAll()
                             .FirstOrDefault(c => c.AreaLevelId == areaLevelId && String.Equals(c.LanguageCode, languageCode, StringComparison.CurrentCultureIgnoreCase));
-
-            return result;
         }
 
         #endregion

@@ -12,10 +12,8 @@ namespace AlteLor.Modules.AlviFen.Components.Services
 
         public static Area GetArea(Guid areaId, string languageCode)
         {
-            var result = GenericService<Area>.GetAll()
+            return GenericService<Area>.GetAll()
                 .FirstOrDefault(c => c.AreaId == areaId && String.Equals(c.LanguageCode, languageCode, StringComparison.CurrentCultureIgnoreCase));
-
-            return result;
         }
 
         public static IEnumerable<Area> GetAreasByParentId(Guid parentId, string languageCode)
@@ -48,10 +46,8 @@ namespace AlteLor.Modules.AlviFen.Components.Services
 
         public static Area GetAreaByParentId(Guid parentId, string languageCode)
         {
-            var result = GenericService<Area>.GetAll()
+            return GenericService<Area>.GetAll()
                 .FirstOrDefault(c => c.ParentId == parentId && String.Equals(c.LanguageCode, languageCode, StringComparison.CurrentCultureIgnoreCase));
-
-            return result;
         }
         #endregion
     }

@@ -10,7 +10,6 @@ namespace AlteLor.Modules.AlviFen.Components.Services
         public static List<T> GetAll(IEnumerable<KeyValuePair<string, string>> keyValuePairs)
         {
             var objCtx = DataContext.Instance();
-            List<T> ret;
             
             var sql = "select * from {databaseOwner}{objectQualifier}" + DataContext.GetTableName<T>();
             var pars = new List<object>();
@@ -28,9 +27,7 @@ namespace AlteLor.Modules.AlviFen.Components.Services
                 }
             }
 
-            ret = objCtx.ExecuteQuery<T>(System.Data.CommandType.Text, sql, pars.ToArray()).ToList();
-            
-            return ret;
+            return objCtx.ExecuteQuery<T>(System.Data.CommandType.Text, sql, pars.ToArray()).ToList();
         }
 
         public static T GetItemById(string id)

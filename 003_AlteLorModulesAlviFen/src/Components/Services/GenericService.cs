@@ -67,9 +67,7 @@ namespace AlteLor.Modules.AlviFen.Components.Services
 
         public IPagedList<T> GetAll(int pageIndex, int pageSize)
         {
-            var result = new PagedList<T>(GenericService<T>.GetAll(), pageIndex, pageSize);
-
-            return result;
+            return new PagedList<T>(GenericService<T>.GetAll(), pageIndex, pageSize);
         }
 
         public static T GetById(Guid id)

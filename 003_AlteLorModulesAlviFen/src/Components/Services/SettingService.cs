@@ -36,14 +36,12 @@ namespace  AlteLor.Modules.AlviFen.Components.Services
 
         public static bool Exist(string settingName, int portalId)
         {
-            var setting = GetSettingbyName(settingName, portalId);
-            return setting != null;
+            return GetSettingbyName(settingName, portalId) != null;
         }
 
         public static bool Exist(int portalId)
         {
-            var list = GetAll();
-            return list.Any(c => c.PortalId == portalId);
+            return GetAll().Any(c => c.PortalId == portalId);
         }
 
         public static string GetDefaultLanguage(int portalId)
@@ -54,8 +52,7 @@ namespace  AlteLor.Modules.AlviFen.Components.Services
 
         private static BasicSetting GetSettingbyName(string settingName, int portalId)
         {
-            var list = GetAll();
-            return list.FirstOrDefault(c => c.SettingName == settingName && c.PortalId == portalId);
+            return GetAll().FirstOrDefault(c => c.SettingName == settingName && c.PortalId == portalId);
         }
     }
 }
