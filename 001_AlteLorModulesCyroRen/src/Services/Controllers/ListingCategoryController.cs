@@ -63,17 +63,17 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         {
             bool result;
             var settings = new JsonSerializerSettings();
-            Type dynamicDefination = typeof(ListingCategoryDto);
-            var callArray = new List<ListingCategoryDto>();
+            Type dtoType = typeof(ListingCategoryDto);
+            var listingCategoryDtos = new List<ListingCategoryDto>();
             try
             {
                 foreach (var item in lisitngCategories)
                 {
-                    var csharpType = JsonConvert.DeserializeObject(item.ToString(), dynamicDefination, settings);
-                    callArray.Add((ListingCategoryDto) csharpType);
+                    var data = JsonConvert.DeserializeObject(item.ToString(), dtoType, settings);
+                    listingCategoryDtos.Add((ListingCategoryDto) data);
                 }
 
-                _listingCategoryService.Create(companyId,callArray);
+                _listingCategoryService.Create(companyId,listingCategoryDtos);
 
                 result = true;
             }
@@ -95,10 +95,10 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
             try
             {
                 var settings = new JsonSerializerSettings();
-                Type dynamicDefination = typeof(ListingCategoryDto);
-                var csharpType = JsonConvert.DeserializeObject(listingCategory.ToString(), dynamicDefination, settings);
+                Type dtoType = typeof(ListingCategoryDto);
+                var data = JsonConvert.DeserializeObject(listingCategory.ToString(), dtoType, settings);
 
-                _listingCategoryService.Update(companyId, (ListingCategoryDto)csharpType);
+                _listingCategoryService.Update(companyId, (ListingCategoryDto)data);
 
                 result = true;
             }

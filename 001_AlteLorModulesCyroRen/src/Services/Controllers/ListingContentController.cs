@@ -43,10 +43,10 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         public HttpResponseMessage PutData(Guid listingId, object listingContent)
         {
             var settings = new JsonSerializerSettings();
-            Type dynamicDefination = typeof(ListingContentDto);
-            var csharpType = JsonConvert.DeserializeObject(listingContent.ToString(), dynamicDefination, settings);
+            Type dtoType = typeof(ListingContentDto);
+            var data = JsonConvert.DeserializeObject(listingContent.ToString(), dtoType, settings);
 
-            var result = _listingContentService.Save(listingId, (ListingContentDto)csharpType);
+            var result = _listingContentService.Save(listingId, (ListingContentDto)data);
             return Request.CreateResponse(result);
         }
     }

@@ -51,16 +51,16 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         public HttpResponseMessage PutData(Guid listingId, object listingFile)
         {
             var settings = new JsonSerializerSettings();
-            Type dynamicDefination = typeof(ListingFileDto);
+            Type dtoType = typeof(ListingFileDto);
 
             if (string.IsNullOrEmpty((((JObject)listingFile).GetValue("Id")).ToString()))
             {
                 ((JObject)listingFile)["Id"] = Guid.Empty;
             }
 
-            var csharpType = JsonConvert.DeserializeObject(listingFile.ToString(), dynamicDefination, settings);
+            var data = JsonConvert.DeserializeObject(listingFile.ToString(), dtoType, settings);
 
-            var result = _listingFileService.Save(listingId, (ListingFileDto)csharpType);
+            var result = _listingFileService.Save(listingId, (ListingFileDto)data);
             return Request.CreateResponse(result);
         }
 
@@ -90,7 +90,7 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
                     var tempFileName = listingId + "_" + fileName;
                     var fileId = _fileService.AddFile(tempFileName, file, PortalSettings.Current.PortalId);
 
-                    ListingFileDto tObject = new ListingFileDto
+                    ListingFileDto listingFileDto = new ListingFileDto
                     {
                         JobListingId = listingId,
                         LanguageCode = "",
@@ -98,7 +98,7 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
                         FileUrl = "FileID="+fileId
                     };
 
-                    return Request.CreateResponse(_listingFileService.Save(listingId, tObject));
+                    return Request.CreateResponse(_listingFileService.Save(listingId, listingFileDto));
                 }
             }
 

@@ -43,16 +43,16 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         public HttpResponseMessage PutData(Guid companyId, object listingGeneralInfo)
         {
             var settings = new JsonSerializerSettings();
-            Type dynamicDefination = typeof(ListingGeneralInfoDto);
+            Type dtoType = typeof(ListingGeneralInfoDto);
 
             if (string.IsNullOrEmpty((((JObject)listingGeneralInfo).GetValue("Id")).ToString()))
             {
                 ((JObject)listingGeneralInfo)["Id"] = Guid.Empty;
             }
             
-            var csharpType = JsonConvert.DeserializeObject(listingGeneralInfo.ToString(), dynamicDefination, settings);
+            var data = JsonConvert.DeserializeObject(listingGeneralInfo.ToString(), dtoType, settings);
 
-            var result = _listingGeneralInfoService.Save(companyId, (ListingGeneralInfoDto)csharpType);
+            var result = _listingGeneralInfoService.Save(companyId, (ListingGeneralInfoDto)data);
             return Request.CreateResponse(result);
         }
     }

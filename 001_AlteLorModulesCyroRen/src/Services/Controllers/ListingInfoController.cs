@@ -43,16 +43,16 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         public HttpResponseMessage PutData(Guid listingId, object listingInfo)
         {
             var settings = new JsonSerializerSettings();
-            Type dynamicDefination = typeof(ListingInfoDto);
+            Type dtoType = typeof(ListingInfoDto);
 
             if (string.IsNullOrEmpty((((JObject)listingInfo).GetValue("Id"))?.ToString()))
             {
                 ((JObject)listingInfo)["Id"] = Guid.Empty;
             }
 
-            var csharpType = JsonConvert.DeserializeObject(listingInfo.ToString(), dynamicDefination, settings);
+            var data = JsonConvert.DeserializeObject(listingInfo.ToString(), dtoType, settings);
 
-            var result = _listingInfoService.Save(listingId, (ListingInfoDto)csharpType);
+            var result = _listingInfoService.Save(listingId, (ListingInfoDto)data);
             return Request.CreateResponse(result);
         }
     }

@@ -43,16 +43,16 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         public HttpResponseMessage PutData(Guid listingId, object listingTitle)
         {
             var settings = new JsonSerializerSettings();
-            Type dynamicDefination = typeof(ListingTitleDto);
+            Type dtoType = typeof(ListingTitleDto);
 
             if (string.IsNullOrEmpty((((JObject)listingTitle).GetValue("Id"))?.ToString()))
             {
                 ((JObject)listingTitle)["Id"] = Guid.Empty;
             }
 
-            var csharpType = JsonConvert.DeserializeObject(listingTitle.ToString(), dynamicDefination, settings);
+            var data = JsonConvert.DeserializeObject(listingTitle.ToString(), dtoType, settings);
 
-            var result = _listingTitleService.Save(listingId, (ListingTitleDto)csharpType);
+            var result = _listingTitleService.Save(listingId, (ListingTitleDto)data);
             return Request.CreateResponse(result);
         }
     }
