@@ -106,8 +106,8 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         {
             var settings = new Newtonsoft.Json.JsonSerializerSettings { };
             var dtoType = typeof(CandidateFileDto);
-            var o = JsonConvert.DeserializeObject(candidateFile.ToString(), dtoType, settings);
-            var result = _candidateFileService.Create(candidateId, (CandidateFileDto)o);
+            var data = JsonConvert.DeserializeObject(candidateFile.ToString(), dtoType, settings);
+            var result = _candidateFileService.Create(candidateId, (CandidateFileDto)data);
             return Request.CreateResponse(result);
         }
 

@@ -51,8 +51,8 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         {
             var settings = new Newtonsoft.Json.JsonSerializerSettings { };
             var dtoType = typeof(CandidateListingDto);
-            var o = JsonConvert.DeserializeObject(candidateListing.ToString(), dtoType, settings);
-            var result = _candidateListingService.Create(candidateId, (CandidateListingDto)o);
+            var data = JsonConvert.DeserializeObject(candidateListing.ToString(), dtoType, settings);
+            var result = _candidateListingService.Create(candidateId, (CandidateListingDto)data);
             return Request.CreateResponse(result);
         }
 

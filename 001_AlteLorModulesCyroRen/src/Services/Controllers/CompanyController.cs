@@ -78,8 +78,8 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         {
             var settings = new Newtonsoft.Json.JsonSerializerSettings { };
             var dtoType = typeof(CompanyDto);
-            var o = JsonConvert.DeserializeObject(company.ToString(), dtoType, settings);
-            var result = _companyService.Save(portalId, (CompanyDto)o);
+            var data = JsonConvert.DeserializeObject(company.ToString(), dtoType, settings);
+            var result = _companyService.Save(portalId, (CompanyDto)data);
             return Request.CreateResponse(result);
         }
 

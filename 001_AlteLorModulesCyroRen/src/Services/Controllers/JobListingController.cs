@@ -106,9 +106,9 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         [DnnModuleAuthorize(AccessLevel = SecurityAccessLevel.Edit)]
         public HttpResponseMessage PutCopyJobListing(Guid id, Object languages)
         {
-            List<LanguageDto> l = languages == null ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<List<LanguageDto>>(languages.ToString());
+            List<LanguageDto> languageDtos = languages == null ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<List<LanguageDto>>(languages.ToString());
 
-            this._jobListingService.Copy(id, l);
+            this._jobListingService.Copy(id, languageDtos);
 
             return this.Request.CreateResponse<bool>(HttpStatusCode.OK, true);
         }
@@ -139,10 +139,10 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
 
                 return response;
             }
-            catch (UnauthorizedAccessException Ex)
+            catch (UnauthorizedAccessException ex)
             {
                 throw new HttpResponseException(Request.CreateErrorResponse(HttpStatusCode.Unauthorized,
-                    "You are not allowed to execute this method", Ex));
+                    "You are not allowed to execute this method", ex));
             }
         }
 
@@ -152,11 +152,11 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         public HttpResponseMessage PutData(int portalId, Guid companyId, Object jobListing)
         {
             var settings = new JsonSerializerSettings();
-            Type t = typeof(JobListingDto);
-            var m = (JobListingDto)JsonConvert.DeserializeObject(jobListing.ToString(), t, settings);
-            m.PortalId = portalId;
+            Type dtoType = typeof(JobListingDto);
+            var data = (JobListingDto)JsonConvert.DeserializeObject(jobListing.ToString(), dtoType, settings);
+            data.PortalId = portalId;
 
-            Guid id = this._jobListingService.Save(companyId, m);
+            Guid id = this._jobListingService.Save(companyId, data);
             return this.Request.CreateResponse<Guid>(id);
         }
 

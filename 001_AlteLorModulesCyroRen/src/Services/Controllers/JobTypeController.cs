@@ -75,29 +75,29 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         [DnnModuleAuthorize(AccessLevel = SecurityAccessLevel.Edit)]
         public HttpResponseMessage PutDatas(Guid companyId, Object[] jobTypes)
         {
-            bool value;
+            bool success;
             var settings = new JsonSerializerSettings();
-            Type t = typeof(JobTypeDto);
+            Type dtoType = typeof(JobTypeDto);
 
             try
             {
-                List<JobTypeDto> l = new List<JobTypeDto>();
+                List<JobTypeDto> jobTypeDtos = new List<JobTypeDto>();
 
-                foreach (var j in jobTypes)
+                foreach (var item in jobTypes)
                 {
-                    var m = (JobTypeDto)JsonConvert.DeserializeObject(j.ToString(), t, settings);
-                    l.Add(m);
+                    var data = (JobTypeDto)JsonConvert.DeserializeObject(item.ToString(), dtoType, settings);
+                    jobTypeDtos.Add(data);
                 }
 
-                this._jobTypeService.Create(companyId, l);
-                value = true;
+                this._jobTypeService.Create(companyId, jobTypeDtos);
+                success = true;
             }
             catch (Exception)
             {
-                value = false;
+                success = false;
             }
 
-            return this.Request.CreateResponse(HttpStatusCode.OK, value);
+            return this.Request.CreateResponse(HttpStatusCode.OK, success);
         }
 
         [HttpPost]
@@ -105,22 +105,22 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         [DnnModuleAuthorize(AccessLevel = SecurityAccessLevel.Edit)]
         public HttpResponseMessage PutData(Guid companyId, Object jobType)
         {
-            bool value;
+            bool success;
             try
             {
                 var settings = new JsonSerializerSettings();
-                Type t = typeof(JobTypeDto);
-                var m = (JobTypeDto)JsonConvert.DeserializeObject(jobType.ToString(), t, settings);
+                Type dtoType = typeof(JobTypeDto);
+                var data = (JobTypeDto)JsonConvert.DeserializeObject(jobType.ToString(), dtoType, settings);
 
-                this._jobTypeService.Update(companyId, m);
-                value = true;
+                this._jobTypeService.Update(companyId, data);
+                success = true;
             }
             catch (Exception)
             {
-                value = false;
+                success = false;
             }
 
-            return this.Request.CreateResponse(HttpStatusCode.OK, value);
+            return this.Request.CreateResponse(HttpStatusCode.OK, success);
         }
 
         #endregion

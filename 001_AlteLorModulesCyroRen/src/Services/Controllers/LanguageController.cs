@@ -67,10 +67,10 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         public HttpResponseMessage PutData(Guid companyId, Object language)
         {
             var settings = new JsonSerializerSettings();
-            Type t = typeof(LanguageDto);
-            var m = (LanguageDto)JsonConvert.DeserializeObject(language.ToString(), t, settings);
+            Type dtoType = typeof(LanguageDto);
+            var data = (LanguageDto)JsonConvert.DeserializeObject(language.ToString(), dtoType, settings);
 
-            Guid id = this._languageService.Save(companyId, m);
+            Guid id = this._languageService.Save(companyId, data);
             return this.Request.CreateResponse<Guid>(id);
         }
 

@@ -25,12 +25,12 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         public HttpResponseMessage ResxData()
         {
             var locale = Thread.CurrentThread.CurrentCulture.Name;
-            var s = ComponentBase<ILocalizationProvider, LocalizationProvider>.Instance.
+            var resources = ComponentBase<ILocalizationProvider, LocalizationProvider>.Instance.
                 GetCompiledResourceFile(PortalSettings,
                  "/DesktopModules/CyroRen/App_LocalResources/ClientResources.resx",
                   locale);
 
-            var data = new InitData { ClientResources = s };
+            var data = new InitData { ClientResources = resources };
             return Request.CreateResponse(HttpStatusCode.OK, data);
         }
 

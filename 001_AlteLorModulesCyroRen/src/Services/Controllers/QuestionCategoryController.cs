@@ -52,8 +52,8 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
             var settings = new JsonSerializerSettings();
             Type questionCategoryType = typeof(QuestionCategoryDto);
 
-            object s = JsonConvert.DeserializeObject(questionCategory.ToString(), questionCategoryType, settings);
-            var questionCategoryId =_questionCategoryService.Save(companyId, (QuestionCategoryDto) s);
+            object data = JsonConvert.DeserializeObject(questionCategory.ToString(), questionCategoryType, settings);
+            var questionCategoryId =_questionCategoryService.Save(companyId, (QuestionCategoryDto) data);
             return Request.CreateResponse(questionCategoryId);
         }
 
@@ -62,9 +62,9 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.Edit)]
         public HttpResponseMessage Delete(Guid id)
         {
-            bool status = _questionCategoryService.Delete(id);
+            bool deleted = _questionCategoryService.Delete(id);
 
-            return Request.CreateResponse(HttpStatusCode.OK, status);
+            return Request.CreateResponse(HttpStatusCode.OK, deleted);
         }
     }
 }

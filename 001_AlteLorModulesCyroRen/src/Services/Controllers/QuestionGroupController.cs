@@ -32,8 +32,8 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.View)]
         public HttpResponseMessage GetList(Guid questionCategoryId, string languageCode)
         {
-            IEnumerable<QuestionGroupDto> questionCategories = _questionGroupService.GetQuestionGroups(questionCategoryId, languageCode);
-            return Request.CreateResponse(questionCategories);
+            IEnumerable<QuestionGroupDto> questionGroups = _questionGroupService.GetQuestionGroups(questionCategoryId, languageCode);
+            return Request.CreateResponse(questionGroups);
         }
 
         [HttpGet]
@@ -51,10 +51,10 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         public HttpResponseMessage PutData(Guid companyId, object questionGroup)
         {
             var settings = new JsonSerializerSettings();
-            Type questionCategoryType = typeof(QuestionGroupDto);
+            Type questionGroupType = typeof(QuestionGroupDto);
 
-            object s = JsonConvert.DeserializeObject(questionGroup.ToString(), questionCategoryType, settings);
-            Guid questionGroupId = _questionGroupService.Save(companyId, (QuestionGroupDto)s);
+            object data = JsonConvert.DeserializeObject(questionGroup.ToString(), questionGroupType, settings);
+            Guid questionGroupId = _questionGroupService.Save(companyId, (QuestionGroupDto)data);
             return Request.CreateResponse(questionGroupId);
         }
 
@@ -63,9 +63,9 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.Edit)]
         public HttpResponseMessage Delete(Guid questionGroupId)
         {
-            bool status = _questionGroupService.Delete(questionGroupId);
+            bool deleted = _questionGroupService.Delete(questionGroupId);
 
-            return Request.CreateResponse(HttpStatusCode.OK, status);
+            return Request.CreateResponse(HttpStatusCode.OK, deleted);
         }
     }
 }

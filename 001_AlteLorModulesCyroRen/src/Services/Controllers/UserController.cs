@@ -26,8 +26,8 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
         [DnnModuleAuthorize(AccessLevel = DotNetNuke.Security.SecurityAccessLevel.View)]
         public HttpResponseMessage IsAdmin()
         {
-            bool status = _userService.IsAdmin();
-            return Request.CreateResponse(HttpStatusCode.OK, status);
+            bool isAdmin = _userService.IsAdmin();
+            return Request.CreateResponse(HttpStatusCode.OK, isAdmin);
         }
 
         [HttpPost]
