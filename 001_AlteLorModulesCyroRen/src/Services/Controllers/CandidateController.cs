@@ -113,12 +113,10 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
             try
             {
                 var fileBytes = _candidateService.GetCandidateListFile(companyId, statusId);
-                var result = new HttpResponseMessage(HttpStatusCode.OK)
+                return new HttpResponseMessage(HttpStatusCode.OK)
                 {
                     Content = new StreamContent(new MemoryStream(fileBytes), fileBytes.Length)
                 };
-
-                return result;
             }
             catch (UnauthorizedAccessException ex)
             {

@@ -132,12 +132,10 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
                 byte[] content = this._jobListingService.GetJobListingFile(id, languageCode);
 
                 // Send File Back
-                var response = new HttpResponseMessage(HttpStatusCode.OK)
+                return new HttpResponseMessage(HttpStatusCode.OK)
                         {
                             Content = new StreamContent(new MemoryStream(content), content.Length)
                         };
-
-                return response;
             }
             catch (UnauthorizedAccessException ex)
             {
