@@ -32,13 +32,13 @@ namespace AlteLor.Modules.CyroRen.TransferObjects
         {
             get
             {
-                var fileSplit = "";
+                var fileExtension = "";
                 if (!String.IsNullOrEmpty(FileLink))
                 {
-                    fileSplit = FileHelper.GetFileExtension(FileLink);
+                    fileExtension = FileHelper.GetFileExtension(FileLink);
                 }
 
-                return FileHelper.GetFileIcon(fileSplit);
+                return FileHelper.GetFileIcon(fileExtension);
             }
         }
     }

@@ -15,13 +15,13 @@ namespace AlteLor.Modules.CyroRen.TransferObjects
         public virtual string FileTypeIconClass {
             get
             {
-                var fileSplit = "";
+                var fileExtension = "";
                 if (!String.IsNullOrEmpty(FileName))
                 {
-                    fileSplit = System.IO.Path.GetExtension(FileName);
+                    fileExtension = System.IO.Path.GetExtension(FileName);
                 }
 
-                return FileHelper.GetFileIcon(fileSplit);
+                return FileHelper.GetFileIcon(fileExtension);
             }
         }
     }

@@ -22,13 +22,13 @@ namespace AlteLor.Modules.CyroRen.TransferObjects
         {
             get
             {
-                var fileSplit = "";
+                var fileExtension = "";
                 if (!String.IsNullOrEmpty(FileLink))
                 {
-                    fileSplit = Path.GetExtension(FileLink); 
+                    fileExtension = Path.GetExtension(FileLink); 
                 }
 
-                return FileHelper.GetFileIcon(fileSplit);
+                return FileHelper.GetFileIcon(fileExtension);
             }
         }
     }
