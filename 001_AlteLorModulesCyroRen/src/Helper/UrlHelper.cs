@@ -9,14 +9,14 @@ namespace AlteLor.Modules.CyroRen.Helper
         public static string GetLanguageCode(string url)
         {
             var regex = new Regex(@"/[a-z]{2}-[a-z]{2}/");
-            Match m = regex.Match(url);
+            Match match = regex.Match(url);
 
-            if (!m.Success)
+            if (!match.Success)
             {
                 return "";
             }
 
-            return m.Groups[0].Value.Replace("/", "");
+            return match.Groups[0].Value.Replace("/", "");
         }
     }
 }
