@@ -87,8 +87,8 @@ namespace AlteLor.Modules.CyroRen.Services.Controllers
 
                 if (file.Length > 0)
                 {
-                    var tempFileName = listingId + "_" + fileName;
-                    var fileId = _fileService.AddFile(tempFileName, file, PortalSettings.Current.PortalId);
+                    var storedFileName = listingId + "_" + fileName;
+                    var fileId = _fileService.AddFile(storedFileName, file, PortalSettings.Current.PortalId);
 
                     ListingFileDto listingFileDto = new ListingFileDto
                     {
